@@ -1,0 +1,106 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+namespace PelveVia.UI
+{
+    /// <summary>
+    /// Paged grid of cards: the page widget decides the range of items, and only the current page's
+    /// cards exist.
+    /// </summary>
+    public class GC_UIGridView : GC_UIWeiget
+    {
+        //**************************************************
+        // INJECTION
+        //**************************************************
+        public RectTransform container;//Container
+        //Editor Test
+        public bool isEditorTest;
+        //**************************************************
+        // CALLBACK
+        //**************************************************
+        public delegate void EventHandler(GC_UIGridViewCard card);
+        //Choosed Girid Lstener
+        public event EventHandler GirdChoosedCardLstener;
+        //**************************************************
+        // SETTING
+        //**************************************************
+        private GC_UIPage m_UIpage;//nav
+        private string m_Prefab;
+        //**************************************************
+        // FUNCTION - EFFECT
+        //**************************************************
+        //Awake
+        public override void Awake() {
+            base.Awake();
+            m_UIpage = GC_UIPage.Get();
+            m_UIpage.transform.SetParent(T, false);
+            m_UIpage.PageChangeListener += pageChangeLstener;
+        }
+        //Page Change Lstener
+        void pageChangeLstener(GameObject e) {
+            Change();
+        }
+        //Init First
+        public void Init(int _count,int _row,int _line) {
+            m_UIpage.Row = _row;
+            m_UIpage.Line = _line;
+            m_UIpage.Init(_count);
+            Change();
+        }
+        //Set Prefab
+        public string Prefab {
+            set {
+                m_Prefab = value;
+            }
+        }
+        //Del the grid
+        public void Del() {
+            m_UIpage.PageChangeListener -= pageChangeLstener;
+            for (int i = container.childCount - 1; i >= 0; i--) {
+                GC_UIGridViewCard uiCard = container.GetChild(i).GetComponent<GC_UIGridViewCard>();
+                uiCard.choosedLstener -= CardChoosedLstener;
+                Destroy(uiCard.gameObject);
+            }
+        }
+        //Change
+        private void Change() {
+            //Delete All Child
+            for (int i = container.childCount - 1; i >= 0; i--) {
+                GC_UIGridViewCard uiCard = container.GetChild(i).GetComponent<GC_UIGridViewCard>();
+                uiCard.choosedLstener -= CardChoosedLstener;
+                Destroy(uiCard.gameObject);
+            }
+            //Set Begin & End Int
+            int beginI = m_UIpage.BeginI;
+            int endI = m_UIpage.EndI;
+            int I = 0;
+            //Create Card
+            for (int i = beginI; i < endI; i++) {
+                Vector2 pos = new Vector2();
+                // Cells are 110 wide and 120 tall, offset by 40, so the 7th card on a 5-wide row
+                // is at (150,-160).
+                pos.x = (I % m_UIpage.Row) * 110 + 40;
+                pos.y = -(I / m_UIpage.Row) * 120 - 40;
+                GC_UIGridViewCard uicard = Global.G(m_Prefab).GetComponent<GC_UIGridViewCard>();
+                uicard.name = i.ToString();
+                uicard.transform.parent = container;
+                uicard.transform.localScale = new Vector3(1,1,1);
+                uicard.Sn = i;
+                uicard.I = I;
+                uicard.SetPos(pos);
+                uicard.Open();
+                uicard.choosedLstener += CardChoosedLstener;
+                I++;
+            }
+        }
+        //Card Choosed Lstener
+        private void CardChoosedLstener(GC_UIGridViewCard card) {
+            if (GirdChoosedCardLstener != null) {
+                GirdChoosedCardLstener(card);
+            }
+        }
+        //Act
+        public override void OnUpdate() {
+        }
+    }
+}
