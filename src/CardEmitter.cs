@@ -430,7 +430,7 @@ public class CardEmitter : GameEntity
     {
         State = EmitterState.Crazy;
 
-        CGameCamera gm = GC.Director.Cam;
+        PelveVia.Director.GC_Camera gm = GC.Director.Cam;
         gm.parameters.damping = 0.01f;
         // Gameover divides distance by the same 0.75, restoring the original framing.
         gm.parameters.distance *= 0.75f;
@@ -605,7 +605,7 @@ public class CardEmitter : GameEntity
         State = EmitterState.Gameover;
         Game.Gm.Gameover();
 
-        CGameCamera gm = GC.Director.Cam;
+        PelveVia.Director.GC_Camera gm = GC.Director.Cam;
         gm.parameters.damping = 0.02f;
         gm.parameters.distance /= 0.75f;
 

@@ -1,6 +1,5 @@
 /// Dependency
 using UnityEngine;
-using PelveVia.Story;
 using PelveVia;
 using PelveVia.Director;
 

@@ -1,4 +1,4 @@
-using GC_Utility;
+using static GC_Utility;
 using System;
 using System.Collections;
 using System.Globalization;

@@ -30,7 +30,7 @@ public class UI_GameCapture : GameEntity
     private void Btn_ClickListener(GC_UIButton e)
     {
         // Playback runs only on iPhone. Other platforms just show a tip.
-        if (GC_Utility.ClientSystem.Platform() == GC_Utility.ClientSystem.AppType.Iphone)
+        if (GC_Utility.ClientSystem.Platform() == GC_Utility.ClientSystem.Iphone)
         {
             EveryPlayController.Instance.PlayLastRecording();
         }

@@ -1,5 +1,4 @@
 using PelveVia.UI;
-using PelveVia.UI.Active;
 using UnityEngine;
 using UnityEngine.UI;
 

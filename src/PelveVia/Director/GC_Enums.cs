@@ -18,7 +18,9 @@ public enum EmitterState {
     Gaming = 1,
     Countdown = 2,
     Crazy = 3,
-    Gameover = 4,
+    Pause = 4,
+    Gameover = 5,
+    PreGame = 6,
 }
 
 public enum EmitterType {
@@ -32,6 +34,7 @@ public enum EmitterType {
 public enum PelveViaAPIPlatform {
     Game = 0,
     MainServer = 1,
+    ServiceAPI = 2,
 }
 
 public enum PelveViaAPIType {
@@ -136,33 +139,6 @@ namespace PelveVia.UI {
         Popup = 2,
         God = 3,
         Independence = 4,
-    }
-
-    [System.Serializable]
-    public enum GC_Form_Level {
-        Root = 0,
-        Parent = 1,
-        Child = 2,
-    }
-
-    [System.Serializable]
-    public enum GC_Form_ShowMode {
-        Normal = 0,
-        HideFixed = 1,
-        HideParent = 2,
-    }
-
-    [System.Serializable]
-    public enum GC_Form_Source {
-        Custom = 0,
-        PelveVia = 1,
-    }
-
-    [System.Serializable]
-    public enum GC_Form_Transparent {
-        Transparent = 0,
-        Translucence = 1,
-        Auto = 2,
     }
 
     public enum GC_UIGridViewCardStatus {

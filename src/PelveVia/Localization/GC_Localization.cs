@@ -1,4 +1,3 @@
-using PelveVia.Data;
 using UnityEngine;
 
 namespace PelveVia.Localization

@@ -1,5 +1,4 @@
 using System;
-using PelveVia.Data;
 using PelveVia.UI;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,5 @@
 using System;
-using PelveVia.Data;
 using PelveVia.UI;
-using PelveVia.UIO;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -169,7 +169,7 @@ namespace PelveVia.Store
 
         public void OnInitializeFailed(InitializationFailureReason error)
         {
-            UI.GC_UITips.Tips(PelveVia.GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.initFailed"), 2.0f, TipsStyle.Error, TipsPos.Bottom);
+            UI.GC_UITips.Tips(GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.initFailed"), 2.0f, TipsStyle.Error, TipsPos.Bottom);
             transform.GetComponent<GC_UISimpleIAPStore>().Window.ActiveCloseBtn = true;
             GC.Trace.Log("OnInitializeFailed error: " + error);
             switch (error)
@@ -217,15 +217,15 @@ namespace PelveVia.Store
                 }
             }
 
-            string tips = PelveVia.GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.paySuccess");
+            string tips = GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.paySuccess");
 
-            if(PelveVia.GC.Player.Data.IsNoADS && e.purchasedProduct.definition.id == "NoADS") {
-                tips = "[ " + e.purchasedProduct.definition.id + " ]" + PelveVia.GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.restoreSuccess");
+            if(GC.Player.Data.IsNoADS && e.purchasedProduct.definition.id == "NoADS") {
+                tips = "[ " + e.purchasedProduct.definition.id + " ]" + GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.restoreSuccess");
             }
             GC.Player.IAP_Purchase(ActiveLi.IAPData);
             //购买成功
             ActiveLi.Refresh();
-            diamondText.text = PelveVia.GC.Player.Data.PlayerProperty.Diamond.ToString();
+            diamondText.text = GC.Player.Data.PlayerProperty.Diamond.ToString();
             UI.GC_UILoading.LoadingFinish();
             UI.GC_UITips.Tips(tips, 3.0f, TipsStyle.Success, TipsPos.Bottom);
             return PurchaseProcessingResult.Complete;
@@ -233,17 +233,17 @@ namespace PelveVia.Store
 
         public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
         {
-            PelveVia.GC.Trace.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}",
+            GC.Trace.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}",
                 product.definition.storeSpecificId, failureReason));
             if(failureReason == PurchaseFailureReason.UserCancelled)
             {
-                UI.GC_UITips.Tips(PelveVia.GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.userCancelled"), 2.0f, TipsStyle.Error, TipsPos.Bottom);
+                UI.GC_UITips.Tips(GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.userCancelled"), 2.0f, TipsStyle.Error, TipsPos.Bottom);
             }else if(failureReason == PurchaseFailureReason.ExistingPurchasePending){
-                UI.GC_UITips.Tips(PelveVia.GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.existingPurchasePending"), 2.0f, TipsStyle.Error, TipsPos.Bottom);
+                UI.GC_UITips.Tips(GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.existingPurchasePending"), 2.0f, TipsStyle.Error, TipsPos.Bottom);
             }else if(failureReason == PurchaseFailureReason.PaymentDeclined){
-                UI.GC_UITips.Tips(PelveVia.GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.paymentDeclined"), 2.0f, TipsStyle.Error, TipsPos.Bottom);
+                UI.GC_UITips.Tips(GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.paymentDeclined"), 2.0f, TipsStyle.Error, TipsPos.Bottom);
             }else{
-                UI.GC_UITips.Tips(PelveVia.GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.payFailed"), 2.0f, TipsStyle.Error, TipsPos.Bottom);
+                UI.GC_UITips.Tips(GC.Localization.Dict.GetDictByTag("store.simpleIAPStore.tips.payFailed"), 2.0f, TipsStyle.Error, TipsPos.Bottom);
             }
             UI.GC_UILoading.LoadingFinish();
         }

@@ -1,4 +1,3 @@
-using PelveVia.Data;
 using PelveVia.Event;
 using UnityEngine;
 using UnityEngine.UI;

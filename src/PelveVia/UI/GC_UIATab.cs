@@ -1,5 +1,3 @@
-using PelveVia.Data;
-using PelveVia.UIO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,6 +1,4 @@
 using System;
-using PelveVia.Data;
-using PelveVia.UIO;
 using UnityEngine;
 using UnityEngine.UI;
 

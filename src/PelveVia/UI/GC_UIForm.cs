@@ -1,5 +1,4 @@
 using UnityEngine;
-using PelveVia.Common;
 
 namespace PelveVia.UI
 {

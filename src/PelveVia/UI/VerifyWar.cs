@@ -1,5 +1,4 @@
 using System;
-using PelveVia.Effect;
 using UnityEngine;
 namespace PelveVia.UI
 {

@@ -5,7 +5,7 @@ using PelveVia;
 /// Base for pause-aware entities. Subclasses override OnGameUpdate and OnGameElapseUpdate instead
 /// of OnUpdate and OnElapseUpdate.
 /// </summary>
-public class GC_GameEntity : GC_Entity
+public class GameEntity : GC_Entity
 {
 
     //重写GC.Entity的Update方法

@@ -1,0 +1,9 @@
+namespace PelveVia.Store
+{
+    /// <summary>
+    /// Store manager.
+    /// </summary>
+    public class GC_StoreManager : GC_BaseManager
+    {
+    }
+}
