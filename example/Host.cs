@@ -181,19 +181,21 @@ public class Host
         return sb.ToString();
     }
 
+    static string Quote(string text) { return "\"" + text.Replace("\n", "\\n") + "\""; }
+
     static void Show(Transform t, string path, StringBuilder sb)
     {
         var go = t.gameObject;
         if (!go.activeInHierarchy) return;
         var text = go.GetComponent<Text>();
         var field = go.GetComponent<InputField>();
-        if (field != null) sb.AppendLine("input " + path + ": \"" + field.text + "\"");
+        if (field != null) sb.AppendLine("input " + path + ": " + Quote(field.text));
         else if (PointerInput.Clickable(go))
         {
             var label = go.GetComponentInChildren<Text>();
-            sb.AppendLine("click " + path + (label != null ? ": \"" + label.text + "\"" : ""));
+            sb.AppendLine("click " + path + (label != null ? ": " + Quote(label.text) : ""));
         }
-        else if (text != null) sb.AppendLine("text " + path + ": \"" + text.text + "\"");
+        else if (text != null) sb.AppendLine("text " + path + ": " + Quote(text.text));
         var collider = go.GetComponent<Collider>();
         if (collider != null && collider.enabled)
         {

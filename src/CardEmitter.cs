@@ -41,7 +41,7 @@ public class CardEmitter : GameEntity
 
     private float m_CountdownBegin_UnlockNthpower;
 
-    private EmitterState m_GameState;
+    private EmitterState m_GameState = EmitterState.PreGame;
 
     /// <summary>
     /// 创建图卡。

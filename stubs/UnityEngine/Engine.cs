@@ -87,6 +87,7 @@ namespace UnityEngine
         public static void Step(float dt)
         {
             Time.BeginFrame(dt);
+            Networking.UnityWebRequest.Settle();
             Action[] later;
             lock (s_Later) { later = s_Later.ToArray(); s_Later.Clear(); }
             foreach (var a in later) Safe(a);

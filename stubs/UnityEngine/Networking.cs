@@ -143,8 +143,26 @@ namespace UnityEngine.Networking
             }
             CancellationToken token = m_Cancel.Token;
             string m = method, u = url;
-            Task.Run(async () => End(await WebTransport.SendAsync(m, u, m_Form, token).ConfigureAwait(false)));
+            Task task = Task.Run(async () => End(await WebTransport.SendAsync(m, u, m_Form, token).ConfigureAwait(false)));
+            lock (s_InFlight) s_InFlight.Add(task);
             return m_Operation;
+        }
+
+        private static readonly List<Task> s_InFlight = new List<Task>();
+
+        /// <summary>
+        /// The host runs frames faster than real time, so each frame first waits (up to 10 s) for the
+        /// requests under way: an answer reaches the game on the frame after it was asked for.
+        /// </summary>
+        internal static void Settle()
+        {
+            Task[] pending;
+            lock (s_InFlight)
+            {
+                s_InFlight.RemoveAll(t => t.IsCompleted);
+                pending = s_InFlight.ToArray();
+            }
+            if (pending.Length > 0) Task.WaitAll(pending, 10000);
         }
 
         // Runs on a worker thread: only sets state, then marks the operation done.

@@ -313,25 +313,30 @@ namespace UnityEngine
         {
             for (var t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (Serialized(f)) f.SetValue(target, CopyValue(f.GetValue(source), map, f.GetValue(target)));
+                    if (Serialized(f)) f.SetValue(target, CopyValue(f.GetValue(source), f.FieldType, map, f.GetValue(target)));
         }
 
-        static object CopyValue(object v, Dictionary<Object, Object> map, object current)
+        /// <summary>A serialized value of the copy. As Unity's serializer, it gives no null string, array, list or serializable class.</summary>
+        static object CopyValue(object v, Type declared, Dictionary<Object, Object> map, object current)
         {
-            if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out var mapped) ? mapped : o;
+            if (v == null && declared == typeof(string)) return "";
+            if (v == null && declared.IsArray) return Array.CreateInstance(declared.GetElementType(), 0);
+            if (v == null && !typeof(Object).IsAssignableFrom(declared) && declared.IsClass && (declared.IsSerializable || declared.IsGenericType && declared.GetGenericTypeDefinition() == typeof(List<>)))
+                v = Activator.CreateInstance(declared, true);
+            if (v == null) return null;
             var t = v.GetType();
             if (t.IsValueType || v is string) return v;
             if (v is Array a)
             {
                 var copy = Array.CreateInstance(t.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++) copy.SetValue(CopyValue(a.GetValue(i), map, null), i);
+                for (int i = 0; i < a.Length; i++) copy.SetValue(CopyValue(a.GetValue(i), t.GetElementType(), map, null), i);
                 return copy;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var list = (IList)Activator.CreateInstance(t);
-                foreach (var item in (IList)v) list.Add(CopyValue(item, map, null));
+                foreach (var item in (IList)v) list.Add(CopyValue(item, t.GetGenericArguments()[0], map, null));
                 return list;
             }
             if (t.IsSerializable && !t.IsGenericType && t.Assembly != typeof(object).Assembly)

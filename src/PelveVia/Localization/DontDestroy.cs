@@ -3,9 +3,13 @@ using UnityEngine;
 namespace PelveVia.Localization
 {
     /// <summary>
-    /// Marks an object that is kept through scene loads.
+    /// Keeps its object through scene loads.
     /// </summary>
     public class DontDestroy : MonoBehaviour
     {
+        void Awake()
+        {
+            DontDestroyOnLoad(gameObject);
+        }
     }
 }

@@ -5,5 +5,11 @@ namespace PelveVia.Rank
     /// </summary>
     public class GC_UIRankingManager : GC_BaseManager
     {
+        public override void GC_Init()
+        {
+            base.GC_Init();
+
+            GC.Trace.Log("PelveViaFramework:Platform <Ranking> Init Success!");
+        }
     }
 }

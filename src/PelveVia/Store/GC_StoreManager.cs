@@ -5,5 +5,11 @@ namespace PelveVia.Store
     /// </summary>
     public class GC_StoreManager : GC_BaseManager
     {
+        public override void GC_Init()
+        {
+            base.GC_Init();
+
+            GC.Trace.Log("PelveViaFramework:Platform <Store> Init Success!");
+        }
     }
 }
