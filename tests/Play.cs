@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using PelveViaService;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -7,10 +10,12 @@ using Xunit;
 /// <summary>Starts the game in the host, as the README's start command does, with a fresh save folder.</summary>
 static class Play
 {
-    public static Host Start(string save = null, int seed = 1)
+    /// <summary>Starts the game; with a server, the game's settings point at it.</summary>
+    public static Host Start(string save = null, int seed = 1, PelveViaServer server = null)
     {
-        save = save ?? NewSave();
-        return new Host(Host.DefaultDataFolder(), save, 1280, 720, seed);
+        var host = new Host(Host.DefaultDataFolder(), save ?? NewSave(), 1280, 720, seed);
+        if (server != null) PelveViaServiceAPI.Instance.port = server.Port.ToString();
+        return host;
     }
 
     public static string NewSave()
@@ -19,10 +24,20 @@ static class Play
     }
 
     /// <summary>Starts and waits through the logo and Loading to the home screen.</summary>
-    public static Host Home(string save = null, int seed = 1)
+    public static Host Home(string save = null, int seed = 1, PelveViaServer server = null)
     {
-        var host = Start(save, seed);
+        var host = Start(save, seed, server);
         host.Wait(8);
         return host;
+    }
+
+    /// <summary>The game server's stand-in on a free port of this machine.</summary>
+    public static PelveViaServer Server()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return new PelveViaServer(port);
     }
 }
