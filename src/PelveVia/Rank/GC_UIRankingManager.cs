@@ -11,5 +11,12 @@ namespace PelveVia.Rank
 
             GC.Trace.Log("PelveViaFramework:Platform <Ranking> Init Success!");
         }
+
+        /// <summary>
+        /// Opens the online ranking of GC.Config.ranking[0].
+        /// </summary>
+        public void OpenUI()
+        {
+        }
     }
 }

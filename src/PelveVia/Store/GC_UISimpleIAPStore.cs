@@ -7,5 +7,6 @@ namespace PelveVia.Store
     /// </summary>
     public class GC_UISimpleIAPStore : GC_UIForm
     {
+        public const string TAG = "UI/Store/UI Simple IAP Store";
     }
 }
