@@ -18,7 +18,10 @@ public class StartTests
         }
         Assert.Equal(new[] { "_PelveVia", "Entrance", "Loading", "_Game" }, scenes);
 
-        string screen = host.Show();
+        var output = new System.IO.StringWriter();
+        Assert.True(host.Run("show", output));
+        Assert.False(host.Run("quit", output));
+        string screen = output.ToString();
         foreach (var manager in new[] { "GameSetting", "Event", "WebRequest", "Localization", "Director", "UI", "LocalScore", "Player", "Store", "Ranking" })
             Assert.Contains("<" + manager + "> Init Success!", screen);
         Assert.Contains("PelveViaFramework Init Success!!!", screen);
