@@ -17,6 +17,7 @@ namespace PelveVia.Rank
         /// </summary>
         public void OpenUI()
         {
+            GC.UI.Open(GC_UIRanking.TAG);
         }
     }
 }
