@@ -37,6 +37,11 @@ namespace PelveVia.Director
             m_AudioSources = new List<GC_Sound>();
         }
 
+        void Start()
+        {
+            m_IsSoundActive = GC.GameSetting.Setting.soundEffect;
+        }
+
         /// <summary>
         /// <para> 添加声音前检查父级目录 </para>
         /// </summary>
