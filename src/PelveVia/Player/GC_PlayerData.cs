@@ -164,9 +164,9 @@ namespace PelveVia.Player
         public void Clear()
         {
 
-            // Only the account is dropped; properties and stats stay and are saved, after which
-            // IsAccountExist is false.
-            m_AccountData = null;
+            // Only the account is replaced by an empty one; properties and stats stay and are
+            // saved, after which IsAccountExist is false.
+            m_AccountData = new GC_PlayerAccount();
 
             Save();
 

@@ -84,7 +84,7 @@ namespace PelveVia.UI
             m_CountryEarth = Instantiate(earth3DPrefab, Vector3.zero, new Quaternion());
             GC.UI.AddCoverPrefab(m_CountryEarth.gameObject, earthPoint,this);
             //Create each region
-            int num = CountryJSON.Json.Continents.Length - 1;
+            int num = CountryJSON.Json.Continents.Length;
             for (int i = 0; i < num; i++) {
                 //Set the terrain
                 Vector2 pos = new Vector2(0, (-55) * i);
