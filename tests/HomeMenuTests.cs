@@ -24,38 +24,15 @@ public class HomeMenuTests
     [InlineData(Menu + "HowToPlay", UI_HowToPlay.TAG)]
     [InlineData(Menu + "Setting", "UI/Game Setting/UI Game Setting")]
     [InlineData(Canvas + "UI Main/Home/Setting Button", "UI/Game Setting/UI Game Setting")]
+    [InlineData(Menu + "Store", PelveVia.Store.GC_UISimpleItemStore.TAG)]
+    [InlineData(Menu + "Vip", PelveVia.Store.GC_UISimpleIAPStore.TAG)]
+    [InlineData(Menu + "Ranking", PelveVia.Rank.GC_UIRanking.TAG)]
+    [InlineData(Menu + "Player", PelveVia.Player.GC_UILoginOrReg.TAG)]
     public void EntryOpensItsForm(string entry, string form)
     {
         var host = Play.Home();
         Assert.True(host.Click(entry));
         Assert.NotNull(GC.UI.GetFormByTag(form));
-    }
-
-    [Theory]
-    [InlineData("Store", PelveVia.Store.GC_UISimpleItemStore.TAG, "HomeMenu.MenuJump")]
-    [InlineData("Vip", PelveVia.Store.GC_UISimpleIAPStore.TAG, "HomeMenu.MenuJump")]
-    [InlineData("Player", null, "GC_PlayerManager.PlayerCenter")]
-    public void OtherDevelopersFormsAreOpenedThroughGCUI(string entry, string form, string caller)
-    {
-        var host = Play.Home();
-        var canvas = Host.Find(Canvas.TrimEnd('/')).transform;
-        int forms = canvas.childCount;
-        string error = null;
-        Application.LogCallback log = (text, stack, type) => error = error ?? (type == LogType.Exception ? text : null);
-        Application.logMessageReceived += log;
-        error = Record.Exception(() => host.Click(Menu + entry))?.ToString() ?? error;
-        Application.logMessageReceived -= log;
-        // Without the form's prefab in this checkout, GC.UI.Open fails on it (thrown, or logged as Unity does); with it, the form opens.
-        if (error != null) Assert.Matches("GC_UIManager.Open[^\\n]*\\n.*" + caller, error);
-        else Assert.True(form != null ? GC.UI.GetFormByTag(form) != null : canvas.childCount > forms);
-    }
-
-    [Fact]
-    public void RankingCallsTheRankingOpenerWithoutError()
-    {
-        var host = Play.Home();
-        Assert.Null(Record.Exception(() => host.Click(Menu + "Ranking")));
-        Assert.NotEqual(GameState.Gaming, Game.Gm.State);
     }
 
     [Fact]
