@@ -14,9 +14,18 @@ public class CardBase : GameEntity
 
     public void SetShadow(Mesh mesh, Transform follow)
     {
+        m_Shadow = Instantiate(Game.Prefab.cardIntactShadow);
+        m_Shadow.T.SetParent(Game.Temp, false);
+        m_Shadow.GetComponent<MeshFilter>().mesh = mesh;
+        m_Shadow.Follow = follow;
     }
 
     public void Del()
     {
+        if (m_Shadow != null)
+        {
+            m_Shadow.Del();
+        }
+        Destroy(G);
     }
 }

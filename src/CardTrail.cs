@@ -7,6 +7,12 @@ public class CardTrail : GC_Entity
 {
     private TrailRenderer m_Trail;
 
+    public override void Awake()
+    {
+        base.Awake();
+        m_Trail = GetComponent<TrailRenderer>();
+    }
+
     public TrailRenderer Trail
     {
         get { return m_Trail; }

@@ -5,8 +5,14 @@ namespace PelveVia.UI
     /// </summary>
     public class GC_UISimplePause : GC_UIForm
     {
+        public const string TAG = "UI/Game/UI Simple Pause";
+
         public delegate void SimplePauseEventHandler(GC_UISimplePause e);
         public event SimplePauseEventHandler ActionListener;
+
+        public GC_UIButton resumeBtn;
+
+        public GC_UIButton exitBtn;
 
         private SimplePauseAction m_Action;
 
@@ -17,7 +23,24 @@ namespace PelveVia.UI
 
         public static GC_UISimplePause OpenUI()
         {
-            return null;
+            return GC.UI.Open(TAG).GetComponent<GC_UISimplePause>();
+        }
+
+        public override void Awake()
+        {
+            base.Awake();
+            resumeBtn.ClickListener += BtnClickListener;
+            exitBtn.ClickListener += BtnClickListener;
+        }
+
+        private void BtnClickListener(GC_UIButton e)
+        {
+            m_Action = e == exitBtn ? SimplePauseAction.Exit : SimplePauseAction.Resume;
+            if (ActionListener != null)
+            {
+                ActionListener(this);
+            }
+            GC.UI.FormClose(this);
         }
     }
 }
