@@ -24,7 +24,7 @@ public class Parabola : GameEntity
         m_Pos.y += m_SpeedY;
         m_SpeedY += m_G;
         RT.anchoredPosition = m_Pos;
-        if (m_SpeedY > 1000)
+        if (m_Pos.y < -1000)
             G.SetActive(false);
     }
 }

@@ -82,6 +82,7 @@ namespace PelveVia.UI
         //Open
         public void Open() {
             IsClosing = false;
+            m_Icon.sizeDelta = m_IconInitSize;
         }
         public bool IsClosing {
             get {

@@ -21,10 +21,9 @@ namespace PelveVia.UI {
 				m_Total = value;
 				Global.DelAllChild(T); // 清空 
 				// Dots are spaced 15 units apart and centred on the parent: with 5 pages, sx =
-				// -(5/2)*15 = -30, giving x = -30, -15, 0, 15, 30. Integer division shifts even
-				// counts right by half a gap.
+				// -(5-1)/2*15 = -30, giving x = -30, -15, 0, 15, 30.
 				int splitLen = 15;
-				int sx = - (m_Total / 2) * splitLen;
+				float sx = - (m_Total - 1) / 2f * splitLen;
 				for(int i =0 ; i < m_Total; i++) {
 					Vector2 p = Vector2.zero;
 					p.x = sx + i * splitLen; 

@@ -94,8 +94,7 @@ namespace PelveVia.UI
 				}
 				return ss;
 			}
-			// Only sets focus on matching names; it never clears other options and never updates
-			// m_Choosed, so the count can drift from the real focus state.
+			// Only sets focus on matching names; it never clears other options.
 			set
 			{
 				for (int i = 0, oLen = options.Length; i < oLen; i++)
@@ -104,6 +103,7 @@ namespace PelveVia.UI
 					{
 						if (value[j] == options[i].name)
 						{
+							if (!options[i].IsFocus) m_Choosed++;
 							options[i].IsFocus = true;
 							options[i].ActiveSkin("focus");
 						}

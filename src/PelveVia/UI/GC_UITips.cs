@@ -82,8 +82,7 @@ namespace PelveVia.UI
             TipsPos = pos;
 
             m_Text.text = txt;
-            // Each call schedules its own hide, so an earlier, shorter timer can hide a newer tip
-            // early.
+            CancelInvoke("FormDel");
             Invoke("FormDel", time);
         }
 
