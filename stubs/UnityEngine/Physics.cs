@@ -108,19 +108,19 @@ namespace UnityEngine
         internal static void DetectContacts()
         {
             var colliders = Active();
+            var centers = colliders.ConvertAll(c => c.WorldCenter);
+            var radii = colliders.ConvertAll(c => c.WorldRadius);
             var now = new HashSet<long>();
             var started = new List<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 var a = colliders[i];
-                Vector3 ca = a.WorldCenter;
-                float ra = a.WorldRadius;
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     var b = colliders[j];
                     if (a.gameObject == b.gameObject) continue;
-                    float r = ra + b.WorldRadius;
-                    if ((ca - b.WorldCenter).sqrMagnitude > r * r) continue;
+                    float r = radii[i] + radii[j];
+                    if ((centers[i] - centers[j]).sqrMagnitude > r * r) continue;
                     long key = a.m_InstanceID < b.m_InstanceID ? ((long)a.m_InstanceID << 32) | (uint)b.m_InstanceID : ((long)b.m_InstanceID << 32) | (uint)a.m_InstanceID;
                     now.Add(key);
                     if (!s_Touching.Contains(key)) started.Add(new KeyValuePair<Collider, Collider>(a, b));
