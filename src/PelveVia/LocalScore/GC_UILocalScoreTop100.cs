@@ -23,6 +23,7 @@ namespace PelveVia.LocalScore
             Global.DelAllChild(container);
 
             int curI = 0;
+            bool isFocus = false;
             float itemHeight = 62;
             float[] scoreArr = top100.GetTop100();
             int len = scoreArr.Length;
@@ -48,10 +49,10 @@ namespace PelveVia.LocalScore
                 li.Init(i + 1, scoreArr[i]);
 
 
-                // Only the first matching row gets focus. A match at rank 1 leaves curI at 0, so a
-                // later equal score can also be focused.
-                if (curI==0 && Mathf.Abs(score - scoreArr[i]) < 0.00001f)
+                // Only the first matching row gets focus.
+                if (!isFocus && Mathf.Abs(score - scoreArr[i]) < 0.00001f)
                 {
+                    isFocus = true;
                     curI = i;
                     li.Focus();
                 }
