@@ -1,7 +1,7 @@
 // Stand-in for Unity's physics (no Unity runs here), kept plain: every collider is a sphere (a SphereCollider's
 // radius, or half a BoxCollider's largest side) scaled by its transform; two active colliders that start to
 // overlap call OnTriggerEnter on both sides when either is a trigger, else OnCollisionEnter; a Rigidbody falls
-// under Physics.gravity and stops on a collision; Raycast tests the same spheres.
+// under Physics.gravity and stops on a collision with what does not fall; Raycast tests the same spheres.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -140,18 +140,20 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Stop(a);
-                    Stop(b);
+                    Stop(a, b);
+                    Stop(b, a);
                     Send(a, b, false);
                     Send(b, a, false);
                 }
             }
         }
 
-        static void Stop(Collider c)
+        /// <summary>A falling body stops on what does not fall itself (the ground, or a body already at rest).</summary>
+        static void Stop(Collider c, Collider on)
         {
             var rb = c.GetComponent<Rigidbody>();
-            if (rb == null) return;
+            var under = on.GetComponent<Rigidbody>();
+            if (rb == null || under != null && !under.isKinematic && !under.m_Resting) return;
             rb.velocity = Vector3.zero;
             rb.m_Resting = true;
         }
