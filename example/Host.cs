@@ -168,7 +168,7 @@ public class Host
 
     /// <summary>
     /// The screen: each active object with a Text, InputField or click handler (with its text), each active
-    /// collider with its screen position, and the sounds that play (and those played since the last show).
+    /// collider on screen with its screen position, and the sounds that play (and those played since the last show).
     /// </summary>
     public string Show()
     {
@@ -200,9 +200,9 @@ public class Host
         if (collider != null && collider.enabled)
         {
             var cam = CameraFor(go);
-            if (cam != null)
+            var p = cam == null ? Vector3.zero : cam.WorldToScreenPoint(t.position);
+            if (p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height)
             {
-                var p = cam.WorldToScreenPoint(t.position);
                 sb.AppendLine("collider " + path + " at (" + (int)p.x + ", " + (int)p.y + ")");
             }
         }
