@@ -225,8 +225,6 @@ namespace UnityEngine
 
         internal static void RemoveRoot(GameObject go) { s_Roots.Remove(go); }
 
-        internal static int RootIndex(GameObject go) { return s_Roots.IndexOf(go); }
-
         /// <summary>Marks a copy as a scene object (false) or as an asset (true), with its children.</summary>
         internal static void SetAsset(GameObject go, bool asset)
         {
@@ -400,7 +398,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        static float s_Time, s_DeltaTime, s_Unscaled, s_Realtime;
+        static float s_Time, s_DeltaTime, s_Realtime;
         static int s_Frame;
         internal static bool s_InFixed;
 
@@ -409,7 +407,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_Time = s_DeltaTime = s_Unscaled = s_Realtime = 0;
+            s_Time = s_DeltaTime = s_Realtime = 0;
             s_Frame = 0;
             timeScale = 1f;
         }
@@ -417,7 +415,6 @@ namespace UnityEngine
         internal static void BeginFrame(float dt)
         {
             s_Frame++;
-            s_Unscaled = dt;
             s_DeltaTime = dt * timeScale;
             s_Time += s_DeltaTime;
             s_Realtime += dt;
@@ -426,8 +423,6 @@ namespace UnityEngine
         public static float time { get { return s_Time; } }
 
         public static float deltaTime { get { return s_InFixed ? fixedDeltaTime : s_DeltaTime; } }
-
-        public static float unscaledDeltaTime { get { return s_Unscaled; } }
 
         public static float realtimeSinceStartup { get { return s_Realtime; } }
 
@@ -472,8 +467,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Write(message, LogType.Log); }
 
-        public static void LogWarning(object message) { Write(message, LogType.Warning); }
-
         public static void LogError(object message) { Write(message, LogType.Error); }
 
         public static void LogException(Exception exception) { Write(exception, LogType.Exception); }
@@ -515,7 +508,6 @@ namespace UnityEngine
         public Vector2 position { get; internal set; }
         public Vector2 deltaPosition { get; internal set; }
         public TouchPhase phase { get; internal set; }
-        public int fingerId { get; internal set; }
     }
 
     /// <summary>The mouse (and the one touch it makes on a phone), as the host sets it.</summary>

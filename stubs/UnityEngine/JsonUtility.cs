@@ -57,15 +57,6 @@ namespace UnityEngine
             return obj;
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (objectToOverwrite == null) throw new ArgumentNullException("objectToOverwrite");
-            if (string.IsNullOrEmpty(json)) return;
-            JObject root = Parse(json);
-            if (root == null) return;
-            using (JsonReader reader = root.CreateReader()) s_Serializer.Populate(reader, objectToOverwrite);
-        }
-
         // The whole text must be one JSON object; trailing NULs (padding of decrypted saves) are ignored.
         private static JObject Parse(string json)
         {

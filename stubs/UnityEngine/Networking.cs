@@ -128,8 +128,6 @@ namespace UnityEngine.Networking
         public long responseCode { get { lock (m_Lock) return m_ResponseCode; } }
         public string error { get { lock (m_Lock) return m_Error; } }
         public Result result { get { lock (m_Lock) return m_Result; } }
-        public bool isNetworkError { get { return result == Result.ConnectionError; } }
-        public bool isHttpError { get { return result == Result.ProtocolError; } }
         public float downloadProgress { get { return m_Done ? 1f : 0f; } }
 
         public UnityWebRequestAsyncOperation SendWebRequest()

@@ -23,8 +23,6 @@ namespace UnityEngine
             set { if (this is Component c && c.m_GameObject != null) c.m_GameObject.m_Name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() { return m_InstanceID; }
-
         internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
 
         public static bool operator ==(Object x, Object y)
@@ -274,8 +272,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
 
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.m_Stack.Count > 0 && c.m_Stack.ToArray()[c.m_Stack.Count - 1] == routine); }
-
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
     }
 
     /// <summary>The messages a script type answers, found by name as Unity does (any access, base classes too).</summary>

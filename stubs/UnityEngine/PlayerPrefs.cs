@@ -24,50 +24,13 @@ namespace UnityEngine
             return v is string ? (string)v : defaultValue;
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            object v = Get(key);
-            return v is int ? (int)v : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object v = Get(key);
-            return v is float ? (float)v : defaultValue;
-        }
-
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-        public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
-
-        public static bool HasKey(string key)
-        {
-            return Get(key) != null;
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (s_Lock)
-            {
-                if (Values().Remove(key)) Write();
-            }
-        }
 
         public static void DeleteAll()
         {
             lock (s_Lock)
             {
                 Values().Clear();
-                Write();
-            }
-        }
-
-        /// <summary>Every change is already on disk; this writes the file once more.</summary>
-        public static void Save()
-        {
-            lock (s_Lock)
-            {
-                Values();
                 Write();
             }
         }

@@ -275,8 +275,6 @@ namespace UnityEngine
 
         public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
 
-        public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-
         public Vector3 GetPosition(int index) { return m_Positions[index]; }
     }
 

@@ -71,10 +71,6 @@ namespace UnityEngine
             return Unscale(Quaternion.Inverse(m_LocalRotation) * (v - m_LocalPosition), m_LocalScale);
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
 
         public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
@@ -121,8 +117,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() { return m_Parent == null ? Engine.RootIndex(m_GameObject) : m_Parent.m_Children.IndexOf(this); }
-
         public void SetSiblingIndex(int index)
         {
             if (m_Parent == null) return;
@@ -164,8 +158,6 @@ namespace UnityEngine
     {
         [SerializeField] internal Vector2 m_SizeDelta;
         [SerializeField] internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
-        [SerializeField] internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
-        [SerializeField] internal Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {
@@ -173,15 +165,9 @@ namespace UnityEngine
             set { m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
         }
 
-        public Vector3 anchoredPosition3D { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
 
         public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-
-        public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
-
-        public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
 
         public Rect rect { get { return new Rect(-m_SizeDelta.x * m_Pivot.x, -m_SizeDelta.y * m_Pivot.y, m_SizeDelta.x, m_SizeDelta.y); } }
     }
