@@ -130,7 +130,7 @@ namespace UnityEngine
 
         #region Messages
 
-        static void Safe(Action a)
+        internal static void Safe(Action a)
         {
             try { a(); }
             catch (Exception e) { Debug.LogException(e); }

@@ -52,20 +52,14 @@ namespace UnityEngine.EventSystems
         {
             var data = new PointerEventData { position = Vector2.zero };
             var down = Handler<IPointerDownHandler>(target);
-            if (down != null) foreach (var h in down.GetComponents<IPointerDownHandler>()) Safe(() => h.OnPointerDown(data));
+            if (down != null) foreach (var h in down.GetComponents<IPointerDownHandler>()) Engine.Safe(() => h.OnPointerDown(data));
             var up = Handler<IPointerUpHandler>(target);
-            if (up != null) foreach (var h in up.GetComponents<IPointerUpHandler>()) Safe(() => h.OnPointerUp(data));
+            if (up != null) foreach (var h in up.GetComponents<IPointerUpHandler>()) Engine.Safe(() => h.OnPointerUp(data));
             var click = Handler<IPointerClickHandler>(target);
             if (click == null) return false;
             data.pointerPress = click;
-            foreach (var h in click.GetComponents<IPointerClickHandler>()) Safe(() => h.OnPointerClick(data));
+            foreach (var h in click.GetComponents<IPointerClickHandler>()) Engine.Safe(() => h.OnPointerClick(data));
             return true;
-        }
-
-        static void Safe(System.Action handle)
-        {
-            try { handle(); }
-            catch (System.Exception e) { Debug.LogException(e); }
         }
 
         /// <summary>Whether a click on this object is answered by one of its own components.</summary>
