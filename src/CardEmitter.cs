@@ -674,8 +674,6 @@ public class CardEmitter : GameEntity
             return;
         }
 
-        // Remaining time is recomputed from the start time, so time spent in pause is still
-        // counted.
         GameData.Data.Now.time = GameData.Data.Now.timeLimit - (Time.time - m_BeginTime);
 
         if (GameData.Data.Now.time <= 0 && State != EmitterState.Crazy)

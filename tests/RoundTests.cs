@@ -198,22 +198,26 @@ public class RoundTests
     {
         var host = Round();
         host.Wait(2);
+        FlyAndCut(host, "frozen");
+        FlyAndCut(host, "double");
         Assert.True(host.Click(Gaming + "Pause Button"));
         string screen = host.Show();
         Assert.Contains("click " + Pause + "Resume Button: \"Resume\"", screen);
         Assert.True(GC_Game.isGamePause);
         var card = Collider(screen, "_Game/Card Emitter/Card Container/");
         float time = GameData.Data.Now.time;
-        host.Wait(1);
+        host.Wait(10);
         Assert.Equal(card, Collider(host.Show(), "_Game/Card Emitter/Card Container/"));
         Assert.Equal(time, GameData.Data.Now.time);
 
         Assert.True(host.Click(Pause + "Resume Button"));
         Assert.DoesNotContain(Pause, host.Show());
         Assert.False(GC_Game.isGamePause);
+        Assert.Equal(0.3f, Time.timeScale);
+        Assert.Equal(2, CardEmitter.Ce.CEData.doubleBonus);
         host.Wait(0.5f);
         Assert.NotEqual(card, Collider(host.Show(), "_Game/Card Emitter/Card Container/"));
-        Assert.True(GameData.Data.Now.time < time);
+        Assert.InRange(GameData.Data.Now.time, time - 0.3f, time - 0.1f);
 
         host.Click(Gaming + "Pause Button");
         Assert.True(host.Click(Pause + "Exit Button"));

@@ -5,7 +5,8 @@ namespace PelveVia.UI
 {
     /// <summary>
     /// UI manager: opens, closes and finds forms, widgets and PelveVia prefabs on the UI canvas.
-    /// While an open form asks for it (uiSetting.isPauseGame), the game is paused.
+    /// While an open form asks for it (uiSetting.isPauseGame), the game is paused and its time stands
+    /// still; the time scale it had comes back when the last such form closes.
     /// </summary>
     public class GC_UIManager : GC_BaseManager
     {
@@ -18,6 +19,8 @@ namespace PelveVia.UI
         private GC_UISkin m_Skin;
 
         private List<GC_UIForm> m_Forms = new List<GC_UIForm>();
+
+        private float m_TimeScale = 1;
 
         public override void GC_Init()
         {
@@ -160,7 +163,17 @@ namespace PelveVia.UI
         private void RefreshPause()
         {
             m_Forms.RemoveAll(f => f == null);
-            GC_Game.isGamePause = m_Forms.Exists(f => f.uiSetting.isPauseGame);
+            bool pause = m_Forms.Exists(f => f.uiSetting.isPauseGame);
+            if (pause && !GC_Game.isGamePause)
+            {
+                m_TimeScale = Time.timeScale;
+                Time.timeScale = 0;
+            }
+            else if (!pause && GC_Game.isGamePause)
+            {
+                Time.timeScale = m_TimeScale;
+            }
+            GC_Game.isGamePause = pause;
         }
     }
 }
