@@ -134,26 +134,40 @@ public class Host
     /// <summary>The active object at a path as `show` prints it ("root/child/..."), or null.</summary>
     public static GameObject Find(string path)
     {
-        foreach (var root in Engine.Roots)
+        var roots = Engine.Roots.Select(r => r.transform).ToList();
+        foreach (var root in roots)
         {
-            var found = Find(root.transform, path);
+            var found = Find(root, Label(root, roots), path);
             if (found != null) return found.gameObject;
         }
         return null;
     }
 
-    static Transform Find(Transform t, string path)
+    static Transform Find(Transform t, string label, string path)
     {
-        if (!t.gameObject.activeInHierarchy || !path.StartsWith(t.name)) return null;
-        if (path.Length == t.name.Length) return t;
-        if (path[t.name.Length] != '/') return null;
-        string rest = path.Substring(t.name.Length + 1);
-        for (int i = 0; i < t.childCount; i++)
+        if (!t.gameObject.activeInHierarchy || !path.StartsWith(label)) return null;
+        if (path.Length == label.Length) return t;
+        if (path[label.Length] != '/') return null;
+        string rest = path.Substring(label.Length + 1);
+        var children = Children(t);
+        foreach (var child in children)
         {
-            var found = Find(t.GetChild(i), rest);
+            var found = Find(child, Label(child, children), rest);
             if (found != null) return found;
         }
         return null;
+    }
+
+    static List<Transform> Children(Transform t) { return Enumerable.Range(0, t.childCount).Select(t.GetChild).ToList(); }
+
+    /// <summary>
+    /// The object's name in a path: where several active siblings share a name, the first keeps it and each
+    /// later one gets its place among them, "name#2", "name#3" and so on in child order.
+    /// </summary>
+    static string Label(Transform t, List<Transform> siblings)
+    {
+        int place = siblings.TakeWhile(s => s != t).Count(s => s.name == t.name && s.gameObject.activeInHierarchy) + 1;
+        return place == 1 ? t.name : t.name + "#" + place;
     }
 
     /// <summary>The enabled camera of highest depth whose culling mask holds the object's layer.</summary>
@@ -173,7 +187,8 @@ public class Host
     public string Show()
     {
         var sb = new StringBuilder();
-        foreach (var root in Engine.Roots) Show(root.transform, root.name, sb);
+        var roots = Engine.Roots.Select(r => r.transform).ToList();
+        foreach (var root in roots) Show(root, Label(root, roots), sb);
         foreach (var s in AudioSource.s_All)
             if (!s.m_Destroyed && s.isPlaying) sb.AppendLine("sound " + s.name + " playing");
         foreach (var name in AudioSource.s_Played.Distinct()) sb.AppendLine("sound " + name + " played");
@@ -206,6 +221,7 @@ public class Host
                 sb.AppendLine("collider " + path + " at (" + (int)p.x + ", " + (int)p.y + ")");
             }
         }
-        for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), path + "/" + t.GetChild(i).name, sb);
+        var children = Children(t);
+        foreach (var child in children) Show(child, path + "/" + Label(child, children), sb);
     }
 }

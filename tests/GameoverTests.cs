@@ -14,7 +14,8 @@ public class GameoverTests
     const string Top = "_PelveVia/Runtime/UI/Canvas/UI Local Score Top100/";
     const string Cover = "_PelveVia/Runtime/UI/Cover Camera/";
 
-    static string[] All(string screen, string path) => Regex.Matches(screen, Regex.Escape(path) + ": \"(.*)\"").Select(m => m.Groups[1].Value).ToArray();
+    /// <summary>The texts at that path in every row: a later one of same-named siblings is shown as "name#2" and on.</summary>
+    static string[] All(string screen, string path) => Regex.Matches(screen, Regex.Escape(path).Replace("/", "(?:#\\d+)?/") + ": \"(.*)\"").Select(m => m.Groups[1].Value).ToArray();
 
     /// <summary>Cuts flying cards until that many are cut, then waits for the scoreboard's total.</summary>
     static void PlayRound(Host host, int cuts)
@@ -72,7 +73,7 @@ public class GameoverTests
             Assert.Equal(100 + pile.Total, GC.Player.Data.PlayerProperty.Diamond);
             s = host.Show();
             Assert.Matches("sound Diamond\\d played", s);
-            Assert.Equal(pile.Total, Regex.Matches(s, "collider " + Regex.Escape(Cover) + "Drop Diamonds\\(Clone\\)/Drop Diamond Li\\(Clone\\) at \\([34]\\d\\d, ").Count);
+            Assert.Equal(pile.Total, Regex.Matches(s, "collider " + Regex.Escape(Cover) + "Drop Diamonds\\(Clone\\)/Drop Diamond Li\\(Clone\\)(#\\d+)? at \\([34]\\d\\d, ").Count);
 
             host.Click(Go + "Aword/Replay Button");
             Assert.Null(Host.Find(Go));

@@ -76,7 +76,7 @@ public class HomeMenuTests
         var host = Play.Home(save);
         host.Click(Menu + "Setting");
         host.Click(Window + "Language/Check Box");
-        Assert.True(host.Click(Window + "Language/Check Box/Chooser/China/Icon"));
+        Assert.True(host.Click(Window + "Language/Check Box/Chooser/UI Language Card#2/Icon"));
         Assert.Equal("China", GC.GameSetting.Setting.language);
         Assert.Contains("Canvas/Play: \"Play\"", host.Show());
 

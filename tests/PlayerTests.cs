@@ -139,13 +139,14 @@ public class PlayerTests
             Assert.Matches("^player[0-9]{8}$", nick);
             host.Click(Center + "Country Button");
             Assert.Contains("Title: \"Oceania\"", host.Show());
-            host.Click(Canvas + "UI Country Selectors/Countries/Country Li(Clone)");
-            Assert.Contains("Country Button/Title: \"China\"", host.Show());
+            Assert.True(host.Click(Canvas + "UI Country Selectors/Continents/Continent Li(Clone)#3"));
+            Assert.True(host.Click(Canvas + "UI Country Selectors/Countries/Country Li(Clone)#3"));
+            Assert.Contains("Country Button/Title: \"France\"", host.Show());
             host.Click(Center + "Save Button");
             Assert.Contains(Tip("Done!"), host.Show());
             var held = SignIn(server, "hero_two");
             Assert.Equal(nick, held.GetProperty("nickName").GetString());
-            Assert.Equal("CN", held.GetProperty("countryId").GetString());
+            Assert.Equal("FR", held.GetProperty("countryId").GetString());
         }
     }
 

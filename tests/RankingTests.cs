@@ -52,12 +52,12 @@ public class RankingTests
             host.Wait(0.2f);
             string screen = host.Show();
             int racer = screen.IndexOf(Li + "/Nickname: \"racer2\"");
-            int guest = screen.IndexOf(Li + "/Nickname: \"Guest");
+            int guest = screen.IndexOf(Li + "#2/Nickname: \"Guest");
             Assert.True(racer >= 0 && racer < guest);
             Assert.Contains(Li + "/Score: \"800\"", screen);
             Assert.Contains(Form + "/UI Window/Title/Text: \"Online Ranking\"", screen);
             Assert.DoesNotContain(Li + "/Ranking: \"1\"", screen);
-            Assert.Contains(Li + "/Ranking: \"10\"", screen);
+            Assert.Contains(Li + "#10/Ranking: \"10\"", screen);
             var rows = Host.Find(Form + "/Container").transform;
             Assert.Equal(10, rows.childCount);
             Assert.Equal(GC.UI.Skin.Active.focus, rows.GetChild(0).GetComponent<Image>().color);
@@ -66,7 +66,7 @@ public class RankingTests
             Assert.True(host.Click(Form + "/UI Page/p2"));
             host.Wait(0.2f);
             screen = host.Show();
-            Assert.Contains(Li + "/Ranking: \"12\"", screen);
+            Assert.Contains(Li + "#2/Ranking: \"12\"", screen);
             Assert.DoesNotContain("racer2", screen);
             Assert.Equal(2, Host.Find(Form + "/Container").transform.childCount);
 

@@ -20,24 +20,26 @@ public class StoreTests
     {
         string save = Play.NewSave();
         var host = Open(GC_UISimpleItemStore.TAG, save);
-        Assert.True(host.Click(Item + "/Buy Button"));
+        Assert.True(host.Click(Item + "#2/Buy Button"));
         Assert.Equal(50, GC.Player.Data.PlayerProperty.Diamond);
         Assert.Equal(1, GC.Player.Data.PlayerProperty.Get_Item_PurchasedQuantity("Knife2"));
 
-        Assert.True(host.Click(Item + "/Active Button"));
+        Assert.True(host.Click(Item + "#2/Active Button"));
         var items = GC.Config.simpleItemStoreData;
         Assert.True(items[1].isActive && !items[0].isActive);
-        Assert.Contains(Item + "/Actived Button: \"In use\"", host.Show());
+        Assert.Contains(Item + "#2/Actived Button: \"In use\"", host.Show());
 
-        Assert.True(host.Click(Item + "/Buy Button"));
+        Assert.True(host.Click(Item + "#3/Buy Button"));
         Assert.Equal(1, GC.Player.Data.PlayerProperty.Get_Item_PurchasedQuantity("Knife3"));
         Assert.False(GC.Player.Data.PlayerProperty.GoldConsume(201));
-        Assert.Null(Host.Find(Item + "/Buy Button"));
+        Assert.True(host.Click(Item + "#3/Active Button"));
+        Assert.True(items[2].isActive && !items[1].isActive);
+        Assert.Contains(Item + "#3/Actived Button: \"In use\"", host.Show());
 
-        Open(GC_UISimpleItemStore.TAG, save);
+        host = Open(GC_UISimpleItemStore.TAG, save);
         Assert.Equal(50, GC.Player.Data.PlayerProperty.Diamond);
         Assert.Equal(1, GC.Player.Data.PlayerProperty.Get_Item_PurchasedQuantity("Knife2"));
-        Assert.Null(Host.Find(Item + "/Buy Button"));
+        Assert.DoesNotContain("Buy Button", host.Show());
     }
 
     [Fact]
@@ -45,10 +47,10 @@ public class StoreTests
     {
         var host = Open(GC_UISimpleItemStore.TAG);
         Assert.True(GC.Player.Data.PlayerProperty.DiamondConsume(60));
-        Assert.True(host.Click(Item + "/Buy Button"));
+        Assert.True(host.Click(Item + "#2/Buy Button"));
         Assert.Equal(40, GC.Player.Data.PlayerProperty.Diamond);
         Assert.Equal(0, GC.Player.Data.PlayerProperty.Get_Item_PurchasedQuantity("Knife2"));
-        Assert.Contains(Item + "/Buy Button: \"50\"", host.Show());
+        Assert.Contains(Item + "#2/Buy Button: \"50\"", host.Show());
     }
 
     [Fact]
@@ -57,14 +59,13 @@ public class StoreTests
         var host = Open(GC_UISimpleIAPStore.TAG);
         string screen = host.Show();
         Assert.Contains(Iap + "/Title: \"No ADS\"", screen);
-        Assert.Contains(Iap + "/Title: \"200 Diamonds\"", screen);
+        Assert.Contains(Iap + "#2/Title: \"200 Diamonds\"", screen);
         Assert.Equal(2, GC.UI.CoverCam.transform.childCount);
 
-        Assert.True(host.Click(Iap + "/IAP Button"));
+        Assert.True(host.Click(Iap + "#2/IAP Button"));
         host.Wait(0.5f);
         Assert.Contains("UI Tips/Tips/Text: \"The payment was declined.\"", host.Show());
-        Assert.False(GC.Player.Data.IsNoADS);
-        Assert.Equal(0, GC.Player.Data.PlayerProperty.Get_IAP_PurchasedQuantity("NoADS"));
+        Assert.Equal(0, GC.Player.Data.PlayerProperty.Get_IAP_PurchasedQuantity("Diamond200"));
         Assert.Equal(100, GC.Player.Data.PlayerProperty.Diamond);
     }
 
@@ -81,7 +82,7 @@ public class StoreTests
         Assert.NotNull(Host.Find(Iap + "/Corner_Mark"));
 
         StandInBilling.ApproveNextPurchase();
-        Assert.True(host.Click(Iap + "/IAP Button"));
+        Assert.True(host.Click(Iap + "#2/IAP Button"));
         host.Wait(0.5f);
         Assert.Equal(300, GC.Player.Data.PlayerProperty.Diamond);
         Assert.Contains("UI Simple IAP Store/Diamond: \"300\"", host.Show());

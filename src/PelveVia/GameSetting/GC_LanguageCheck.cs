@@ -88,7 +88,6 @@ namespace PelveVia.GameSetting {
                     float y = -(i / line) * (childSize.y + childAB.y) - childSize.y / 4 - childAB.y;
                     // 创建prefab并让他呈现预期的位置
                     var li = GC_UILanguageCard.Get();
-                    li.name = languageDataList[i].tag;
                     li.transform.SetParent( m_Container, false);
                     li.GetComponent<RectTransform>().anchoredPosition = new Vector2( x, y);
 
