@@ -268,7 +268,7 @@ public class Knife : GameEntity
         if (Input.GetMouseButtonDown(0))
         {
 
-            T.position = m_Cam.ScreenToWorldPoint(Input.mousePosition + new Vector3(0.0f, 0.0f, 80.0f));
+            T.position = m_Cam.ScreenToWorldPoint(Input.mousePosition + new Vector3(0.0f, 0.0f, camZ));
             m_Pos = T.position;
 
 

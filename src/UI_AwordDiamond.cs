@@ -97,8 +97,8 @@ public class UI_AwordDiamond : GC_UIWeiget
         m_Diamond3D.Size = 1.5f;
         // The same num drives the visual pile and the saved balance.
         m_Diamond3D.AddDiamond(num);
-        Game.UI.UIGaming.Refresh();
         GC.Player.Data.PlayerProperty.DiamondAdd(num);
+        Game.UI.UIGaming.Refresh();
         // Saved right after every payout.
         GC.Player.Data.Save();
     }

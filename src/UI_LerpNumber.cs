@@ -22,7 +22,15 @@ public class UI_LerpNumber : GC_UIWeiget
 
     public float Num
     {
-        set { m_Num = value; }
+        set
+        {
+            m_Num = value;
+            // No easing runs towards the number already shown, so it is shown at once.
+            if (m_ShowNum == value)
+            {
+                Refresh();
+            }
+        }
     }
 
     /// <summary>

@@ -44,14 +44,14 @@ public class GameoverTests
             host.Click("_Game/Scenery/Home Menu 3D/Play");
             PlayRound(host, 3);
             string s = host.Show();
-            Assert.Equal(new[] { "Card Cutter <size=16><b>Lv1</b></size>", "Warm Up <size=16><b>Lv1</b></size>" }, All(s, Go + "Scoreboard/Table Body/UI Scoreboard Td/Title"));
-            Assert.Equal(new[] { "x1", "x0.5" }, All(s, Go + "Scoreboard/Table Body/UI Scoreboard Td/Score X"));
-            Assert.Contains(Go + "Scoreboard/Total/Num: \"+24\"", s);
-            Assert.Equal(40, GameData.Data.Now.score);
+            Assert.Equal(new[] { "Star Collector <size=16><b>Lv3</b></size>", "Card Cutter <size=16><b>Lv1</b></size>" }, All(s, Go + "Scoreboard/Table Body/UI Scoreboard Td/Title"));
+            Assert.Equal(new[] { "x2", "x1" }, All(s, Go + "Scoreboard/Table Body/UI Scoreboard Td/Score X"));
+            Assert.Contains(Go + "Scoreboard/Total/Num: \"+48\"", s);
+            Assert.Equal(64, GameData.Data.Now.score);
             Assert.NotNull(Host.Find(Cover + "New Record(Clone)"));
             Assert.Contains("sound New Record Bomb", s);
             var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["rankIndex"] = "0" });
-            Assert.Contains("\"result\":40", new HttpClient().PostAsync(server.BaseUrl + "crazy2048/score/getRankingData", form).Result.Content.ReadAsStringAsync().Result);
+            Assert.Contains("\"result\":64", new HttpClient().PostAsync(server.BaseUrl + "crazy2048/score/getRankingData", form).Result.Content.ReadAsStringAsync().Result);
 
             host.Click(Go + "Scoreboard/Next Button");
             host.Wait(3);
@@ -64,6 +64,7 @@ public class GameoverTests
             int first = pile.Total;
             Assert.InRange(first, 5, 9);
             Assert.Equal(100 + first, GC.Player.Data.PlayerProperty.Diamond);
+            Assert.Contains("UI Main/Gaming/Diamond: \"" + (100 + first) + "\"", host.Show());
             Assert.Same(CardEmitter.Ce.Thumb, Host.Find(Go + "Aword/Game Capture/Image").GetComponent<Image>().sprite.texture);
             Assert.NotNull(CardEmitter.Ce.Thumb);
             GoogleADS.Instance.LoadRewardedAd();
@@ -79,11 +80,14 @@ public class GameoverTests
             Assert.Null(Host.Find(Go));
             Assert.Equal(60, GameData.Data.Now.time);
             PlayRound(host, 0);
+            s = host.Show();
+            Assert.Empty(All(s, Go + "Scoreboard/Table Body/UI Scoreboard Td/Title"));
+            Assert.Contains(Go + "Scoreboard/Total/Num: \"+0\"", s);
             float score = GameData.Data.Now.score;
-            Assert.InRange(score, 1, 39);
+            Assert.InRange(score, 1, 63);
             Assert.Null(Host.Find(Cover + "New Record(Clone)"));
             host.Click(Go + "Scoreboard/Local Score Button");
-            Assert.Equal(new[] { "40", score.ToString() }, All(host.Show(), Top + "Container/UI Local Score Top100 Li/Score"));
+            Assert.Equal(new[] { "64", score.ToString() }, All(host.Show(), Top + "Container/UI Local Score Top100 Li/Score"));
             Assert.Equal(new[] { 2 }, Focused());
             host.Click(Top + "UI Window/Close Button");
 
@@ -106,7 +110,8 @@ public class GameoverTests
         var now = GameData.Data.Now;
         now.cutTotal = 65;
         now.escapeTotal = 7;
-        now.cutGradedStat[4] = 2;
+        now.cutGradedStat[0] = 2;
+        now.cutGradedStat[4] = 5;
         now.unlockNthPower = 6;
         now.crazyCardHits = 2;
         now.brandish = 5;

@@ -83,6 +83,7 @@ public class HomeMenuTests
         host = Play.Home(save);
         string screen = host.Show();
         Assert.Contains("Canvas/Play: \"开始游戏\"", screen);
+        Assert.Contains("Home/Clear Button/Title: \"清除\"", screen);
         host.Click(Menu + "HowToPlay");
         Assert.Contains("划过飞来的卡片把它们切开。", host.Show());
     }

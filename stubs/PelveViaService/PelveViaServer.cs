@@ -56,7 +56,8 @@ namespace PelveViaService
             public int ranking;
         }
 
-        sealed class Score { public int accountId, result; public long order; }
+        // The result as the game sent it; a row holds its whole part, as the game's int field and its screens do.
+        sealed class Score { public int accountId; public double result; public long order; }
 
         sealed class ApiError : Exception
         {
@@ -226,7 +227,7 @@ namespace PelveViaService
                     if (!double.TryParse(Required(f, "result").Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out value)
                         || double.IsNaN(value))
                         throw Invalid("result");
-                    int result = (int)Math.Round(Math.Clamp(value, int.MinValue + 1, int.MaxValue));
+                    double result = Math.Clamp(value, int.MinValue + 1, int.MaxValue);
                     List<Score> scores;
                     if (!m_Rankings.TryGetValue(rankIndex, out scores)) m_Rankings[rankIndex] = scores = new List<Score>();
                     Score s = scores.Find(x => x.accountId == a.accountId);
@@ -323,9 +324,9 @@ namespace PelveViaService
                 RankingRow last = rows.Count > 0 ? rows[rows.Count - 1] : null;
                 rows.Add(new RankingRow
                 {
-                    sn = rows.Count + 1, accountId = a.accountId, result = s.result, sex = a.sex,
+                    sn = rows.Count + 1, accountId = a.accountId, result = (int)s.result, sex = a.sex,
                     account = a.account, nickName = a.nickName, countryId = a.countryId,
-                    ranking = last != null && last.result == s.result ? last.ranking : rows.Count + 1
+                    ranking = last != null && last.result == (int)s.result ? last.ranking : rows.Count + 1
                 });
             }
             return rows;
