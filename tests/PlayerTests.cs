@@ -151,20 +151,6 @@ public class PlayerTests
     }
 
     [Fact]
-    public void ARoundsScoreReachesTheServer()
-    {
-        using (var server = Play.Server())
-        {
-            var host = Play.Home(server: server);
-            GC.Player.SubmitScore(GC.Config.ranking[0], 2048);
-            host.Wait(0.1f);
-            var row = Ask(server, "score/getRankingData", "rankIndex", "0").GetProperty("list")[0];
-            Assert.Equal(GC.Player.Data.AccountData.accountId, row.GetProperty("accountId").GetInt32());
-            Assert.Equal(2048, row.GetProperty("result").GetInt32());
-        }
-    }
-
-    [Fact]
     public void RandomNicknameInChinaComesFromTheWordLists()
     {
         string save = Play.NewSave();

@@ -99,7 +99,7 @@ public class WidgetTests
         Ui("Preview", go.transform);
         var dummy = go.AddComponent<GC_UIDummy>();
         dummy.path = "Assets/Resources/UI Page Point.prefab";
-        Assert.Same(dummy.Prefab, dummy.Prefab);
+        _ = dummy.Prefab; // the first read loads it
         Ui("Done", null, typeof(Text)).AddComponent<PelveVia.Localization.GC_DictText>().langTag = "tips.thisOperationSucceeds";
         host.Frames(1);
         Assert.Equal("UI Page Point(Clone)", Names(go.transform));

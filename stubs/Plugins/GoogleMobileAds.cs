@@ -1,85 +1,45 @@
 // Stand-in for the Google Mobile Ads plug-in's API types that src/GoogleMobileAds does not declare (no ad service runs here): ads load and show; events come on later frames.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
     public class AdRequest
     {
-        internal readonly List<string> keywords, testDevices;
-        internal readonly Dictionary<string, string> extras;
-        internal readonly DateTime? birthday;
-        internal readonly Gender? gender;
-        internal readonly bool? childDirected;
-
-        private AdRequest(Builder b)
-        {
-            keywords = new List<string>(b.keywords);
-            testDevices = new List<string>(b.testDevices);
-            extras = new Dictionary<string, string>(b.extras);
-            birthday = b.birthday;
-            gender = b.gender;
-            childDirected = b.childDirected;
-        }
+        private AdRequest() { }
 
         public class Builder
         {
-            internal readonly List<string> keywords = new List<string>();
-            internal readonly List<string> testDevices = new List<string>();
-            internal readonly Dictionary<string, string> extras = new Dictionary<string, string>();
-            internal DateTime? birthday;
-            internal Gender? gender;
-            internal bool? childDirected;
-
-            public Builder AddKeyword(string keyword) { keywords.Add(keyword); return this; }
-            public Builder AddTestDevice(string deviceId) { testDevices.Add(deviceId); return this; }
-            public Builder AddExtra(string key, string value) { extras[key] = value; return this; }
-            public Builder SetBirthday(DateTime birthday) { this.birthday = birthday; return this; }
-            public Builder SetGender(Gender gender) { this.gender = gender; return this; }
-            public Builder TagForChildDirectedTreatment(bool tag) { childDirected = tag; return this; }
-            public AdRequest Build() { return new AdRequest(this); }
+            public Builder AddKeyword(string keyword) { return this; }
+            public Builder AddTestDevice(string deviceId) { return this; }
+            public Builder AddExtra(string key, string value) { return this; }
+            public Builder SetBirthday(DateTime birthday) { return this; }
+            public Builder SetGender(Gender gender) { return this; }
+            public Builder TagForChildDirectedTreatment(bool tag) { return this; }
+            public AdRequest Build() { return new AdRequest(); }
         }
     }
 
     public class AdSize
     {
-        /// <summary>A full-width banner; its width is the screen's.</summary>
-        public static readonly AdSize SmartBanner = new AdSize(0, 0);
-        public static readonly AdSize Banner = new AdSize(320, 50);
-
-        internal readonly int width, height;
-
-        public AdSize(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
+        public static readonly AdSize SmartBanner = new AdSize();
+        public static readonly AdSize Banner = new AdSize();
     }
 
     public static class MobileAds
     {
-        internal static string appId;
-        internal static bool iOSAppPauseOnBackground;
-
-        public static void Initialize(string appId) { MobileAds.appId = appId; }
-        public static void SetiOSAppPauseOnBackground(bool pause) { iOSAppPauseOnBackground = pause; }
+        public static void Initialize(string appId) { }
+        public static void SetiOSAppPauseOnBackground(bool pause) { }
     }
 
     public class BannerView
     {
         private readonly string m_AdUnitId;
-        private readonly AdSize m_Size;
-        private readonly AdPosition m_Position;
         private bool m_Destroyed;
-        /// <summary>True while a loaded banner is on screen.</summary>
-        internal bool showing;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
             m_AdUnitId = adUnitId;
-            m_Size = adSize;
-            m_Position = position;
         }
 
         public event EventHandler<EventArgs> OnAdLoaded;
@@ -99,7 +59,6 @@ namespace GoogleMobileAds.Api
                     if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "Invalid ad unit id" });
                     return;
                 }
-                showing = true;
                 if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
             });
         }
@@ -107,7 +66,6 @@ namespace GoogleMobileAds.Api
         public void Destroy()
         {
             m_Destroyed = true;
-            showing = false;
         }
     }
 

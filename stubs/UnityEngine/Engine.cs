@@ -310,11 +310,6 @@ namespace UnityEngine
             s_Invokes.RemoveAll(i => i.Owner == (object)mb && (method == null || i.Method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return s_Invokes.Exists(i => i.Owner == (object)mb && i.Method == method);
-        }
-
         static void RunInvokes()
         {
             foreach (var i in s_Invokes.ToArray())
@@ -438,11 +433,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-
-        /// <summary>Every message that Debug logs, as Unity's Application.logMessageReceived.</summary>
-        public static event LogCallback logMessageReceived;
-
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
         public static string dataPath { get; internal set; } = "";
@@ -451,10 +441,7 @@ namespace UnityEngine
 
         public static string streamingAssetsPath { get; internal set; } = "";
 
-        public static int targetFrameRate { get; set; } = -1;
-
-        internal static void Log(string condition, string stackTrace, LogType type) { logMessageReceived?.Invoke(condition, stackTrace, type); }
-    }
+        public static int targetFrameRate { get; set; } = -1;    }
 
     public static class Screen
     {
@@ -476,7 +463,6 @@ namespace UnityEngine
             string text = message == null ? "Null" : message.ToString();
             if (type == LogType.Log) Console.Out.WriteLine(text);
             else Console.Error.WriteLine(type + ": " + text);
-            Application.Log(text, "", type);
         }
     }
 

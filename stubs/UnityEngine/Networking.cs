@@ -55,14 +55,11 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             m_Response = Task.Run(() => WebTransport.SendAsync(form == null ? "GET" : "POST", url, form, CancellationToken.None)).GetAwaiter().GetResult();
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return true; } }
         public string error { get { return m_Response.error; } }
-        public byte[] bytes { get { return m_Response.data ?? new byte[0]; } }
         public string text { get { return WebTransport.Decode(m_Response.data); } }
     }
 }
@@ -74,7 +71,6 @@ namespace UnityEngine.Networking
     {
         private volatile byte[] m_Data;
 
-        public byte[] data { get { return m_Data; } }
         public string text { get { return WebTransport.Decode(m_Data); } }
 
         internal void SetData(byte[] bytes) { m_Data = bytes; }
@@ -83,18 +79,12 @@ namespace UnityEngine.Networking
     /// <summary>Completes when its request's HTTP call has ended.</summary>
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
-
-        public UnityWebRequest webRequest { get; private set; }
-
         internal void Finish() { Complete(); }
     }
 
     /// <summary>A real HTTP request (or file read) run on the thread pool; the main loop polls isDone.</summary>
     public class UnityWebRequest : IDisposable
     {
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
-
         private readonly object m_Lock = new object();
         private readonly WWWForm m_Form;
         private CancellationTokenSource m_Cancel;
@@ -103,7 +93,6 @@ namespace UnityEngine.Networking
         private bool m_Aborted;
         private long m_ResponseCode;
         private string m_Error;
-        private Result m_Result = Result.InProgress;
 
         public UnityWebRequest(string url, string method) : this(url, method, null) { }
 
@@ -115,7 +104,6 @@ namespace UnityEngine.Networking
             downloadHandler = new DownloadHandler();
         }
 
-        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET", null); }
         public static UnityWebRequest Post(string uri, WWWForm form) { return new UnityWebRequest(uri, "POST", form ?? new WWWForm()); }
 
         public string url { get; set; }
@@ -127,15 +115,13 @@ namespace UnityEngine.Networking
         public bool isDone { get { return m_Done; } }
         public long responseCode { get { lock (m_Lock) return m_ResponseCode; } }
         public string error { get { lock (m_Lock) return m_Error; } }
-        public Result result { get { lock (m_Lock) return m_Result; } }
-        public float downloadProgress { get { return m_Done ? 1f : 0f; } }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             lock (m_Lock)
             {
                 if (m_Operation != null) throw new InvalidOperationException("UnityWebRequest has already been sent");
-                m_Operation = new UnityWebRequestAsyncOperation(this);
+                m_Operation = new UnityWebRequestAsyncOperation();
                 m_Cancel = new CancellationTokenSource();
                 if (timeout > 0) m_Cancel.CancelAfter(TimeSpan.FromSeconds(timeout));
             }
@@ -170,7 +156,6 @@ namespace UnityEngine.Networking
             {
                 m_ResponseCode = r.code;
                 m_Error = m_Aborted ? "Request aborted" : r.error;
-                m_Result = m_Aborted ? Result.ConnectionError : r.result;
                 if (downloadHandler != null) downloadHandler.SetData(r.data);
             }
             m_Done = true;
@@ -204,7 +189,6 @@ namespace UnityEngine
             public long code;
             public byte[] data;
             public string error;
-            public UnityWebRequest.Result result;
         }
 
         private static readonly HttpClient s_Client = new HttpClient();
@@ -215,7 +199,6 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(url))
             {
                 r.error = "No URL given";
-                r.result = UnityWebRequest.Result.ConnectionError;
                 return r;
             }
             if (!url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) && !url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
@@ -237,23 +220,16 @@ namespace UnityEngine
                     {
                         r.code = (long)response.StatusCode;
                         r.data = await response.Content.ReadAsByteArrayAsync(cancel).ConfigureAwait(false);
-                        if (r.code >= 200 && r.code < 300) r.result = UnityWebRequest.Result.Success;
-                        else
-                        {
-                            r.result = UnityWebRequest.Result.ProtocolError;
-                            r.error = "HTTP/1.1 " + r.code + " " + response.ReasonPhrase;
-                        }
+                        if (r.code < 200 || r.code >= 300) r.error = "HTTP/1.1 " + r.code + " " + response.ReasonPhrase;
                     }
                 }
             }
             catch (OperationCanceledException)
             {
-                r.result = UnityWebRequest.Result.ConnectionError;
                 r.error = "Request timeout";
             }
             catch (Exception e)
             {
-                r.result = UnityWebRequest.Result.ConnectionError;
                 r.error = "Cannot connect to destination host: " + e.Message;
             }
             return r;
@@ -267,11 +243,9 @@ namespace UnityEngine
                 string path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url;
                 r.data = File.ReadAllBytes(path);
                 r.code = 200;
-                r.result = UnityWebRequest.Result.Success;
             }
             catch (Exception e)
             {
-                r.result = UnityWebRequest.Result.ConnectionError;
                 r.error = "Cannot read " + url + ": " + e.Message;
             }
             return r;

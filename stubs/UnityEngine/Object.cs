@@ -109,8 +109,6 @@ namespace UnityEngine
 
         public Transform transform { get { return m_Transform; } }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeSelf { get { return m_Active; } }
 
         public bool activeInHierarchy
@@ -208,15 +206,11 @@ namespace UnityEngine
 
         public Transform transform { get { return m_GameObject == null ? null : m_GameObject.m_Transform; } }
 
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
     }
@@ -258,8 +252,6 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
         public Coroutine StartCoroutine(string methodName, object value = null)
@@ -268,10 +260,6 @@ namespace UnityEngine
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
         }
-
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
-
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.m_Stack.Count > 0 && c.m_Stack.ToArray()[c.m_Stack.Count - 1] == routine); }
     }
 
     /// <summary>The messages a script type answers, found by name as Unity does (any access, base classes too).</summary>
@@ -333,8 +321,6 @@ namespace UnityEngine
         volatile bool m_IsDone;
 
         public bool isDone { get { return m_IsDone; } }
-
-        public float progress { get { return m_IsDone ? 1f : 0f; } }
 
         protected internal void Complete() { m_IsDone = true; }
     }

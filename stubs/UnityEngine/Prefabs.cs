@@ -1,5 +1,5 @@
 // Stand-in for Unity's Resources and Instantiate (no Unity runs here). A prefab is read from
-// Resources/<path>.json in the plain prefab format of shared/DESIGN.md; Instantiate deep-copies a hierarchy
+// Resources/<path>.json in the plain prefab format that README.md describes; Instantiate deep-copies a hierarchy
 // with its components' serialized fields, and references inside the copy point into the copy.
 using System;
 using System.Collections;

@@ -223,9 +223,7 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
 
-        public Rect rect { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = texture == null ? "" : texture.name }; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture == null ? "" : texture.name }; }
     }
 
     public sealed class Mesh : Object { }
@@ -266,18 +264,6 @@ namespace UnityEngine
 
     public sealed class MeshRenderer : Renderer { }
 
-    /// <summary>A line through the positions it is given.</summary>
-    public sealed class LineRenderer : Renderer
-    {
-        [SerializeField] Vector3[] m_Positions = new Vector3[0];
-
-        public int positionCount { get { return m_Positions.Length; } set { Array.Resize(ref m_Positions, value); } }
-
-        public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
-
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
-    }
-
     /// <summary>A trail of the positions its object passed through in the last `time` seconds.</summary>
     public sealed class TrailRenderer : Renderer
     {
@@ -312,8 +298,6 @@ namespace UnityEngine
             for (int i = 0; i < positions.Length && i < m_Points.Count; i++)
                 m_Points[i] = new KeyValuePair<Vector3, float>(positions[i], m_Points[i].Value);
         }
-
-        public Vector3 GetPosition(int index) { return m_Points[index].Key; }
     }
 
     public sealed class AudioClip : Object

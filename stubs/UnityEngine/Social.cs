@@ -4,54 +4,23 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public enum UserState { Online, OnlineAndAway, OnlineAndBusy, Offline, Playing }
-
-    public interface IUserProfile
-    {
-        string userName { get; }
-        string id { get; }
-        bool isFriend { get; }
-        UserState state { get; }
-        Texture2D image { get; }
-    }
+    public interface IUserProfile { }
 
     public interface ILocalUser : IUserProfile
     {
         void Authenticate(Action<bool> callback);
         void LoadFriends(Action<bool> callback);
         IUserProfile[] friends { get; }
-        bool authenticated { get; }
-        bool underage { get; }
     }
 
-    public interface IAchievement
-    {
-        string id { get; set; }
-        double percentCompleted { get; set; }
-        bool completed { get; }
-        void ReportProgress(Action<bool> callback);
-    }
+    public interface IAchievement { }
 
-    public interface IAchievementDescription
-    {
-        string id { get; set; }
-        string title { get; }
-        string achievedDescription { get; }
-        string unachievedDescription { get; }
-        int points { get; }
-    }
+    public interface IAchievementDescription { }
 
     /// <summary>The player of this device, never signed in.</summary>
     internal sealed class SignedOutLocalUser : ILocalUser
     {
-        public string userName { get { return ""; } }
-        public string id { get { return ""; } }
-        public bool isFriend { get { return false; } }
-        public UserState state { get { return UserState.Offline; } }
-        public Texture2D image { get { return null; } }
         public IUserProfile[] friends { get { return new IUserProfile[0]; } }
-        public bool authenticated { get { return false; } }
-        public bool underage { get { return false; } }
 
         public void Authenticate(Action<bool> callback) { Social.Answer(callback, false); }
         public void LoadFriends(Action<bool> callback) { Social.Answer(callback, false); }

@@ -49,15 +49,7 @@ namespace UnityEngine
             set { m_LocalRotation = m_Parent == null ? Valid(value) : Valid(Quaternion.Inverse(m_Parent.rotation) * Valid(value)); }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
         public Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
-
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
-        public Vector3 right { get { return rotation * Vector3.right; } }
-
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -157,7 +149,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         [SerializeField] internal Vector2 m_SizeDelta;
-        [SerializeField] internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {
@@ -166,10 +157,6 @@ namespace UnityEngine
         }
 
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-
-        public Rect rect { get { return new Rect(-m_SizeDelta.x * m_Pivot.x, -m_SizeDelta.y * m_Pivot.y, m_SizeDelta.x, m_SizeDelta.y); } }
     }
 
     public static class RectTransformUtility

@@ -18,7 +18,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position;
-        public GameObject pointerPress;
     }
 
     public abstract class UIBehaviour : MonoBehaviour { }
@@ -57,7 +56,6 @@ namespace UnityEngine.EventSystems
             if (up != null) foreach (var h in up.GetComponents<IPointerUpHandler>()) Engine.Safe(() => h.OnPointerUp(data));
             var click = Handler<IPointerClickHandler>(target);
             if (click == null) return false;
-            data.pointerPress = click;
             foreach (var h in click.GetComponents<IPointerClickHandler>()) Engine.Safe(() => h.OnPointerClick(data));
             return true;
         }
@@ -67,6 +65,8 @@ namespace UnityEngine.EventSystems
     }
 }
 
+// GC_UISimpleItemStoreLi's `using UnityEngine.Events;` needs the namespace, and a namespace without a type
+// does not reach another assembly: this one type stays for it.
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
