@@ -69,6 +69,7 @@ public class CardEmitter : GameEntity
             {
                 if (m_Captures[i] != null)
                 {
+                    Destroy(m_Captures[i]);
                     m_Captures[i] = null;
                 }
             }
@@ -532,9 +533,24 @@ public class CardEmitter : GameEntity
     /// </summary>
     private void Fire()
     {
+        // No wave comes when no group that GetRndGroup can draw fits, so the redraw below ends.
+        bool fits = false;
+        foreach (CardGroupOrderLi li in ActiveGroupOrder.orders)
+        {
+            if ((li.isNecessary ? li.Appear == 0 : li.gameMode == Game.Gm.Mode) && li.duration <= GameData.Data.Now.time
+                && (Game.Gm.Mode != GameMode.Crazy2048 || li.unlockNthPower <= GameData.Data.Now.unlockNthPower))
+            {
+                fits = true;
+            }
+        }
+        if (!fits)
+        {
+            return;
+        }
+
         bool b = false;
         // Redraws until the group is unlocked for the current power level in Crazy2048 and fits in
-        // the remaining time; with no group that fits, this loops forever.
+        // the remaining time.
         while (!b)
         {
             b = true;

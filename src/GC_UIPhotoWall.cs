@@ -58,8 +58,8 @@ public class GC_UIPhotoWall : GC_UIForm {
 			}
 		}
 		Vector2 size = wall.sizeDelta;
-		// Adds one spare row, so 6 photos give 3 rows even though they need only 2.
-		size.y = (wz/line+1) * (GC_UIPhotoWallLi.h+marginY);
+		// As many rows as the photos fill, so 6 photos give 2 rows and 7 give 3.
+		size.y = ((wz+line-1)/line) * (GC_UIPhotoWallLi.h+marginY);
 		wall.sizeDelta = size;
 	}
 }

@@ -160,8 +160,8 @@ public static class GC_Utility
 
             ICryptoTransform cTransform = rDel.CreateDecryptor();
             byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
-            // Padding zeros stay in the result as trailing '\0' characters after decoding.
-            return System.Text.Encoding.UTF8.GetString(resultArray);
+            // The zero padding is cut off the decoded text.
+            return System.Text.Encoding.UTF8.GetString(resultArray).TrimEnd('\0');
         }
     }
     /**

@@ -70,7 +70,8 @@ public class Global : MonoBehaviour
         {
             r = (UnityEngine.Random.value * 255) * d / 255f,
             g = (UnityEngine.Random.value * 255) * d / 255f,
-            b = (UnityEngine.Random.value * 255) * d / 255f
+            b = (UnityEngine.Random.value * 255) * d / 255f,
+            a = 1
         };
     }
 
@@ -152,8 +153,8 @@ public class Global : MonoBehaviour
         bool b1 = camera.gameObject.activeSelf;
         camera.gameObject.SetActive(true);
 
-        // The camera is rendered full-viewport into the texture, then its rect and target are
-        // restored after the callback.
+        // The camera is rendered full-viewport into the texture, then its rect, active state and
+        // target are restored after the callback.
         camera.rect = new Rect(0, 0, 1, 1);
         camera.targetTexture = rt;
         camera.Render();
@@ -166,8 +167,7 @@ public class Global : MonoBehaviour
         callBack(screenShot);
 
         camera.rect = r;
-        // The camera is always left inactive, whatever activeSelf was before.
-        camera.gameObject.SetActive(false);
+        camera.gameObject.SetActive(b1);
 
         camera.targetTexture = null;
         RenderTexture.active = null;
@@ -192,9 +192,7 @@ public class Global : MonoBehaviour
         }
         if (name == "")
         {
-            // The milliseconds value runs only 0–999, so repeated shots can overwrite earlier
-            // files.
-            name = System.DateTime.Now.Millisecond.ToString();
+            name = System.DateTime.Now.ToFileTime().ToString();
         }
         byte[] bytes = screenShot.EncodeToPNG();
         File.WriteAllBytes(path + "Screenshot_" + name + ".png", bytes);
@@ -352,11 +350,6 @@ public class Global : MonoBehaviour
         else
         {
             WWW lol = new WWW(p);
-            if (lol.error != null)
-            {
-                Debug.LogError("error : " + p);
-                return "";
-            }
             // Busy-waits on the request, blocking the main thread until it is done.
             while (true)
             {
@@ -364,6 +357,11 @@ public class Global : MonoBehaviour
                 {
                     break;
                 }
+            }
+            if (lol.error != null)
+            {
+                Debug.LogError("error : " + p);
+                return "";
             }
             a = lol.text;
         }
@@ -431,18 +429,18 @@ public class Global : MonoBehaviour
         }
         else
         {
-            WWW lol = new WWW(path);
-            if (lol.error != null)
-            {
-                Debug.LogError("error : " + path);
-                return "";
-            }
+            WWW lol = new WWW(path + _file);
             while (true)
             {
                 if (lol.isDone)
                 {
                     break;
                 }
+            }
+            if (lol.error != null)
+            {
+                Debug.LogError("error : " + path + _file);
+                return "";
             }
             re = lol.text;
         }

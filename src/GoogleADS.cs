@@ -80,6 +80,10 @@ public class GoogleADS: GC_Entity{
 
         // Google's public sample banner id.
         string _bannerId = "ca-app-pub-3940256099942544/6300978111";
+        if (m_BannerView != null)
+        {
+            m_BannerView.Destroy();
+        }
         m_BannerView = new BannerView(_bannerId, AdSize.Banner, AdPosition.Top);
         AdRequest request = new AdRequest.Builder ().Build ();
 

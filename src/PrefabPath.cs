@@ -95,8 +95,8 @@ public class PrefabPath : GameEntity
         // 整合卡牌库
         if (m_AllCardPrefabs == null)
         {
-            // Built once on first use. Null entries are skipped, so the trailing slots stay null
-            // when any source entry is null.
+            // Built once on first use. Null entries are skipped, and the array is cut to the cards
+            // kept.
             m_AllCardPrefabs = new Card[cardPrefabs.Length + cardLetterPrefabs.Length + cardBuffPrefabs.Length + cardDebuffPrefabs.Length];
             int j = 0;
             for (int i = 0; i < cardPrefabs.Length; i++)
@@ -131,14 +131,14 @@ public class PrefabPath : GameEntity
                     j++;
                 }
             }
+            System.Array.Resize(ref m_AllCardPrefabs, j);
         }
 
         Card cardPrefab = null;
 
         if (cardTag != "?")
         {
-            // Returns null when no card matches the tag. A null slot from the merge would throw on
-            // cardTag.
+            // Returns null when no card matches the tag.
             for (int i = 0; i < m_AllCardPrefabs.Length; i++)
             {
                 if (m_AllCardPrefabs[i].cardTag == cardTag)
@@ -152,8 +152,7 @@ public class PrefabPath : GameEntity
         {
             bool rndOff = false;
             // Rejection sampling: draws until a card fits the mode. The loop never ends if no card
-            // qualifies, for example when no Crazy2048 card has 0 < nthPower <= unlockNthPower. A
-            // null slot would throw.
+            // qualifies, for example when no Crazy2048 card has 0 < nthPower <= unlockNthPower.
             while (!rndOff)
             {
                 rndOff = true;

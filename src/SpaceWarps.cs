@@ -96,12 +96,18 @@ public class SpaceWarps : PostEffectBase
     private void OnEnable()
     {
         SetAdditionalCam();
-        m_WarpsCam.enabled = true;
+        if (m_WarpsCam)
+        {
+            m_WarpsCam.enabled = true;
+        }
     }
 
     private void OnDisable()
     {
-        m_WarpsCam.enabled = false;
+        if (m_WarpsCam)
+        {
+            m_WarpsCam.enabled = false;
+        }
     }
 
     private void OnDestroy()
@@ -111,12 +117,15 @@ public class SpaceWarps : PostEffectBase
             RenderTexture.ReleaseTemporary(m_RenderTexture);
         }
 
-        DestroyImmediate(m_WarpsCam.gameObject);
+        if (m_WarpsCam)
+        {
+            DestroyImmediate(m_WarpsCam.gameObject);
+        }
     }
 
     private void OnPreRender()
     {
-        if (m_WarpsCam.enabled)
+        if (m_WarpsCam && m_WarpsCam.enabled)
         {
             m_WarpsCam.targetTexture = m_RenderTexture;
             // The empty tag renders every visible object with maskObjShader into the mask that
@@ -130,7 +139,10 @@ public class SpaceWarps : PostEffectBase
     {
         // Only position follows the main camera each frame. Rotation is copied once in
         // CloneMainCam.
-        T.position = m_MainCamT.position;
+        if (m_MainCamT)
+        {
+            T.position = m_MainCamT.position;
+        }
         if (Mat)
         {
             Mat.SetTexture("_NoiseTex", noiseTexture);
