@@ -126,6 +126,26 @@ public class PlayerTests
     }
 
     [Fact]
+    public void GuestCenterAndPlayerCenterSaveASexChangedAlone()
+    {
+        using (var server = Play.Server())
+        {
+            var host = OpenCenter(Play.Home(server: server));
+            host.Type(Guest + "Account hero_four");
+            host.Type(Guest + "Password secret");
+            host.Click(Guest + "Sex/1");
+            host.Click(Guest + "Save Button");
+            Assert.Contains(Tip("Done!"), host.Show());
+            Assert.Equal(1, GC.Player.Data.AccountData.sex);
+            host.Click(Guest + "UI Window/Close Button");
+            OpenCenter(host);
+            host.Click(Center + "Sex/0");
+            host.Click(Center + "Save Button");
+            Assert.Equal(0, SignIn(server, "hero_four").GetProperty("sex").GetInt32());
+        }
+    }
+
+    [Fact]
     public void PlayerCenterSavesANewNicknameAndCountry()
     {
         using (var server = Play.Server())

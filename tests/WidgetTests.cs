@@ -40,6 +40,9 @@ public class WidgetTests
         host.Click(C + "Grid/Cards/16");
         Assert.Contains("sound UI Success played", host.Show());
         Assert.Equal(16, picked.Sn);
+        grid.Init(3, 5, 3);
+        host.Frames(1);
+        Assert.Equal("0,1,2", Names(cards));
 
         var mini = Ui("Mini").AddComponent<GC_UIPageMini>();
         mini.Total = 4;

@@ -517,6 +517,12 @@ namespace PelveVia.Director
                 parameters.distance = Mathf.Clamp(parameters.distance, parameters.minDistance, parameters.maxDistance);
 
 
+                // A new pinch starts from its own spread.
+                if ((Input.GetTouch(0).phase == TouchPhase.Began) || (Input.GetTouch(1).phase == TouchPhase.Began))
+                {
+                    m_TemNum = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
+                }
+
                 //双点缩放
                 if ((Input.GetTouch(0).phase == TouchPhase.Moved) || (Input.GetTouch(1).phase == TouchPhase.Moved))
                 {
@@ -535,7 +541,7 @@ namespace PelveVia.Director
                         parameters.distance += Time.deltaTime * parameters.distanceSpeed * m_FingerDistance * 0.04f;
                     }
 
-                    // Holds the spread from the last moved frame and is not reset between pinches.
+                    // Holds the spread from the last moved frame.
                     m_TemNum = m_FingerDistance;
 
                 }

@@ -24,8 +24,6 @@ namespace PelveVia.Director
         {
             get
             {
-                // m_Instance is never assigned in this class, so this property returns null. Reach
-                // the engineer through GC.Director.Sound.
                 return m_Instance;
             }
         }
@@ -33,6 +31,7 @@ namespace PelveVia.Director
         public override void Awake()
         {
             base.Awake();
+            m_Instance = this;
 
             m_AudioSources = new List<GC_Sound>();
         }

@@ -74,7 +74,7 @@ namespace PelveVia.GameSetting {
                 int longestLine = length;
                 // 如果总的数量高于预设横排数量，那么按照预设横排数量设置最宽
                 if (longestLine > line) longestLine = line;
-                int longestH = length / line + 1;
+                int longestH = (length + line - 1) / line;
                 // 编辑尺寸
                 Vector2 size = new Vector2( longestLine * (childSize.x + childAB.x) + childSize.x / 2 - childAB.x,
                                                 longestH * (childSize.y + childAB.y) + childSize.y / 2 + childAB.y);

@@ -64,8 +64,8 @@ namespace PelveVia.LocalScore
 
             Vector2 posb = container.GetComponent<RectTransform>().anchoredPosition;
             // Scrolls so the row above the focused one is at the top; e.g. a match at row 5
-            // scrolls to 4 × 62 = 248. A match at row 1 makes this -1 and scrolls up one row.
-            if (len2 > 1)
+            // scrolls to 4 × 62 = 248. A match at row 1, or none, stays at the top.
+            if (len2 > 1 && curI > 0)
             {
                 curI--;
             }

@@ -31,6 +31,11 @@ namespace PelveVia.LocalScore {
 
             //3，没有这个榜首
             if (l == null) {
+                // With every slot taken, the list grows by one for the new ranking.
+                if (freeIndex == -1) {
+                    freeIndex = length;
+                    System.Array.Resize(ref m_Score, length + 1);
+                }
                 l = new LocalTop100();
                 l.tag = rankTag;
                 l.Init();
@@ -43,7 +48,7 @@ namespace PelveVia.LocalScore {
 
         public LocalTop100 GetTop100(string rankTag) {
             LocalTop100 l = null;
-            int length = m_Score.Length;
+            int length = m_Score == null ? 0 : m_Score.Length;
             for (int i = 0; i < length; i++) {
                 if (m_Score[i] != null && m_Score[i].tag == rankTag) {
                     l = m_Score[i];
@@ -53,7 +58,9 @@ namespace PelveVia.LocalScore {
         }
 
         public float HighestScore(string rankTag) {
-            return GetTop100(rankTag).HighestScore();
+            // 0 while this ranking has no score.
+            LocalTop100 l = GetTop100(rankTag);
+            return l == null ? 0 : l.HighestScore();
         }
 
         public void Clear() {

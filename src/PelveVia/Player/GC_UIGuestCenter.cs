@@ -90,6 +90,10 @@ namespace PelveVia.Player {
                 forms.AddField("nickName", nicknameInput.text);
                 isChangeComplete = true;
             }
+            if (accountInput.text != GC.Player.Data.AccountData.account || m_CountryChanged != GC.Player.Data.AccountData.countryId
+                || sexSelector.Selected[0] != GC.Player.Data.AccountData.sex.ToString()) {
+                isChangeComplete = true;
+            }
             forms.AddField("countryId", m_CountryChanged);
             forms.AddField("account", accountInput.text);
             forms.AddField("pwd", GC_Utility.Md5.GetMd5(pwdInput.text));

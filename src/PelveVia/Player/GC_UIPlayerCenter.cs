@@ -85,6 +85,9 @@ namespace PelveVia.Player {
 
             // 性别修改，性别是一定会被传递过去的，反正强制修改
             f.AddField( "sex",sexSelector.Selected[0]);
+            if (sexSelector.Selected[0] != GC.Player.Data.AccountData.sex.ToString()) {
+                hasChanged = true;
+            }
             f.Trace();
 
             if (hasChanged) {

@@ -35,7 +35,7 @@ namespace PelveVia.Prefab
 
             if (o != null)
             {
-                p = GameObject.Instantiate(o, Vector3.zero, new Quaternion());
+                p = GameObject.Instantiate(o, Vector3.zero, Quaternion.identity);
             }
 
             return p;

@@ -9,8 +9,8 @@ namespace PelveVia.UI
         private static SpriteAtlas[] sas;
 
         /// <summary>
-        /// Caches up to 10 atlases by name. An eleventh distinct atlas finds no free slot (emptyId
-        /// stays -1) and the store fails; a missing resource makes sa null and the rename throws.
+        /// Caches up to 10 atlases by name. An eleventh distinct atlas is loaded but not cached; a
+        /// missing resource makes sa null and the rename throws.
         /// </summary>
         public static SpriteAtlas GetAtlas(string atlas)
         {
@@ -47,7 +47,10 @@ namespace PelveVia.UI
                 sa = Resources.Load<SpriteAtlas>("Atlas/" + atlas);
                 sa.name = atlas;
 
-                sas[emptyId] = sa;
+                if (emptyId != -1)
+                {
+                    sas[emptyId] = sa;
+                }
             }
 
             return sa;

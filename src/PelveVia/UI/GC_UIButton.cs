@@ -134,8 +134,9 @@ namespace PelveVia.UI
 
         private void Click(GameObject g)
         {
-            // Disabled buttons get no animation, no sound and no ClickListener call.
-            if (m_IsDisabled)
+            // Disabled buttons get no animation, no sound and no ClickListener call; nor does a
+            // click while the last one is still pressed in, so ClickFinish restores each press.
+            if (m_IsDisabled || m_Count > 0)
             {
                 return;
             }

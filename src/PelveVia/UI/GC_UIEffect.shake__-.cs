@@ -52,11 +52,14 @@ namespace PelveVia.UI
             m_ShakeScale = initScale;
 
             m_ShakeLerp = shakeLerp;
-            // With shakeLerp 0 this leaves m_IsShakeLerp unchanged, so a shake that was set to
-            // lerp earlier keeps lerping.
+            // With shakeLerp 0 the shake is direct, even if an earlier shake lerped.
             if (m_ShakeLerp > 0)
             {
                 m_IsShakeLerp = true;
+            }
+            else
+            {
+                m_IsShakeLerp = false;
             }
             m_ShakeLerpSpeed = lerpSpeed;
         }

@@ -46,6 +46,9 @@ namespace PelveVia.UI
             // at (0, 100) and springs back to (0, 0).
             m_DampingPos = this.initPos + _pos;
             m_DampingScale = this.initScale * _scale;
+            // A new spring starts at rest, whatever the last one was still doing.
+            m_DampingPosSpeed = Vector2.zero;
+            m_DampingScaleSpeed = Vector3.zero;
             // Applied at once, so the first frame already shows the offset.
             this.rt.localScale = m_DampingScale;
             this.rt.anchoredPosition = this.m_DampingPos;

@@ -106,6 +106,7 @@ namespace PelveVia.UI
         //Card Active
         public virtual void CardActive() {
             m_Status = GC_UIGridViewCardStatus.Active;
+            T.GetComponent<Image>().color = m_InitColor;
         }
         //Card Choosed
         public virtual void CardChoosed() {

@@ -71,7 +71,10 @@ namespace PelveVia.UI
             if (m_IsInit) {//Init first
                 m_IsInit = false;
             }
-            // Keeps the current page number, which is not clamped when the total drops.
+            // Keeps the current page number, but no further than the last page.
+            if (m_Page > m_PageTotal && m_PageTotal > 0) {
+                m_Page = m_PageTotal;
+            }
             Page = m_Page;
             //when total is 1 : go hide
             if (m_PageTotal == 1) {
@@ -85,7 +88,9 @@ namespace PelveVia.UI
             // Reads the page back from the dot's label, so the label text must stay a plain
             // number.
             Page = int.Parse(e.transform.Find("Text").GetComponent<Text>().text);
-            PageChangeListener(gameObject);
+            if (PageChangeListener != null) {
+                PageChangeListener(gameObject);
+            }
         }
         //Align
         public string Align {

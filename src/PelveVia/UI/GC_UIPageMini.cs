@@ -57,7 +57,7 @@ namespace PelveVia.UI {
 				{
 					m_Page = m_Total;
 				}
-				else if (m_Page < 1)
+				if (m_Page < 1)
 				{
 					m_Page = 1;
 				}
