@@ -131,7 +131,7 @@ public class PlayerTests
         using (var server = Play.Server())
         {
             var host = OpenCenter(Play.Home(server: server));
-            host.Type(Guest + "Account hero_four");
+            string account = GC.Player.Data.AccountData.account;
             host.Type(Guest + "Password secret");
             host.Click(Guest + "Sex/1");
             host.Click(Guest + "Save Button");
@@ -141,7 +141,7 @@ public class PlayerTests
             OpenCenter(host);
             host.Click(Center + "Sex/0");
             host.Click(Center + "Save Button");
-            Assert.Equal(0, SignIn(server, "hero_four").GetProperty("sex").GetInt32());
+            Assert.Equal(0, SignIn(server, account).GetProperty("sex").GetInt32());
         }
     }
 
