@@ -147,22 +147,21 @@ public class CardEmitter : GameEntity
             m_GroupOrders[m_GroupSn] = data;
             m_GroupSn++;
 
-            Transform tb;
-            tb = T.Find("Emitter Order/GroupOrder-" + Game.Gm.Mode);
+            Transform orderRoot = T.Find("Emitter Order/GroupOrder-" + Game.Gm.Mode);
             // The first pass only counts, so the array can be sized exactly before the second pass
             // fills it in the same order.
-            for (int ii = 0; ii < tb.childCount; ii++)
+            for (int ii = 0; ii < orderRoot.childCount; ii++)
             {
-                if (tb.GetChild(ii).name != "Test")
+                if (orderRoot.GetChild(ii).name != "Test")
                 {
-                    n2 += tb.GetChild(ii).childCount;
+                    n2 += orderRoot.GetChild(ii).childCount;
                 }
             }
             data.orders = new CardGroupOrderLi[n2];
 
-            for (int ii = 0; ii < tb.childCount; ii++)
+            for (int ii = 0; ii < orderRoot.childCount; ii++)
             {
-                Transform t2 = tb.GetChild(ii);
+                Transform t2 = orderRoot.GetChild(ii);
                 if (t2.name != "Test")
                 {
                     for (int j = 0; j < t2.childCount; j++)
@@ -232,26 +231,26 @@ public class CardEmitter : GameEntity
 
         if (o == null)
         {
-            bool stb = false;
+            bool found = false;
             int index;
             // Retries until it draws a group of the current mode that is not an already-used
             // necessary group; this never ends if no group qualifies.
-            while (!stb)
+            while (!found)
             {
                 index = Global.GetRndInt(0, activeGroupOrder.orders.Length);
                 o = activeGroupOrder.orders[index];
 
-                stb = true;
+                found = true;
                 if (o.gameMode != Game.Gm.Mode)
                 {
-                    stb = false;
+                    found = false;
                 }
 
                 if (o.isNecessary)
                 {
                     if (o.Appear > 0)
                     {
-                        stb = false;
+                        found = false;
                     }
                 }
             }
@@ -431,17 +430,17 @@ public class CardEmitter : GameEntity
     {
         State = EmitterState.Crazy;
 
-        PelveVia.Director.GC_Camera gm = GC.Director.Cam;
-        gm.parameters.damping = 0.01f;
+        PelveVia.Director.GC_Camera cam = GC.Director.Cam;
+        cam.parameters.damping = 0.01f;
         // Gameover divides distance by the same 0.75, restoring the original framing.
-        gm.parameters.distance *= 0.75f;
+        cam.parameters.distance *= 0.75f;
 
-        CrazyCard neCrazyCard = Instantiate(Game.Prefab.crazyCardPrefab, crazyCard.T.position, default(Quaternion));
-        neCrazyCard.CloneMesh(crazyCard);
-        neCrazyCard.T.SetParent(Game.Temp, false);
+        CrazyCard newCrazyCard = Instantiate(Game.Prefab.crazyCardPrefab, crazyCard.T.position, default(Quaternion));
+        newCrazyCard.CloneMesh(crazyCard);
+        newCrazyCard.T.SetParent(Game.Temp, false);
         // Game over comes only when the frenzy card animation reports it has finished.
-        neCrazyCard.CrazyFinishListener += CrazyFinishListener;
-        neCrazyCard.Open();
+        newCrazyCard.CrazyFinishListener += CrazyFinishListener;
+        newCrazyCard.Open();
     }
 
     /// <summary>
@@ -576,11 +575,10 @@ public class CardEmitter : GameEntity
         // The next wave waits the length of this group, shortened during fever.
         m_FireInv = m_NowOrderGroup.duration * CEData.fireSpeedBonus;
         int n = m_NowOrderGroup.FinalTags.Length;
-        CardMotion[] a = new CardMotion[n];
         for (int i = 0; i < n; i++)
         {
-            GameObject tb = new GameObject("Digit Card Fly");
-            CardMotion fly = tb.AddComponent<CardMotion>();
+            GameObject go = new GameObject("Digit Card Fly");
+            CardMotion fly = go.AddComponent<CardMotion>();
             fly.name = "Card " + m_CardSum + " " + i;
             fly.T.SetParent(cardContainer, false);
             fly.OrderFly(m_NowOrderGroup, i);
@@ -621,11 +619,10 @@ public class CardEmitter : GameEntity
         State = EmitterState.Gameover;
         Game.Gm.Gameover();
 
-        PelveVia.Director.GC_Camera gm = GC.Director.Cam;
-        gm.parameters.damping = 0.02f;
-        gm.parameters.distance /= 0.75f;
+        PelveVia.Director.GC_Camera cam = GC.Director.Cam;
+        cam.parameters.damping = 0.02f;
+        cam.parameters.distance /= 0.75f;
 
-        string logstr = "";
         int n = m_GradedCutCache.Length;
         float minGradedTime = 999;      //最小评奖时间。
         // Compares each timestamp with the one three places later to find the shortest span of
@@ -635,8 +632,6 @@ public class CardEmitter : GameEntity
         {
             if (m_GradedCutCache[i + 3] > 0)
             {
-                logstr += m_GradedCutCache[i] + ",";
-
                 //从中选出最小的。
                 float dd = m_GradedCutCache[i + 3] - m_GradedCutCache[i];
                 if (minGradedTime > dd)

@@ -163,9 +163,9 @@ public class Game : GC_Entity
         #endregion
 
         // 录像初始化
-        if (GC_Utility.ClientSystem.Platform() == 1)
+        if (GC_Utility.ClientSystem.Platform() == GC_Utility.ClientSystem.Iphone)
         {
-            // Platform() == 1 gates the Everyplay recording start here and the stop in
+            // Only the iPhone records: the Everyplay recording starts here and stops in
             // Gameover_StopRecording.
             EveryPlayController.Instance.StartRecording();
         }
@@ -222,7 +222,7 @@ public class Game : GC_Entity
 
     void Gameover_StopRecording()
     {
-        if (GC_Utility.ClientSystem.Platform() == 1)
+        if (GC_Utility.ClientSystem.Platform() == GC_Utility.ClientSystem.Iphone)
         {
             EveryPlayController.Instance.StopRecording();
         }

@@ -195,17 +195,17 @@ public class GameRoundData
         string str = "";
         // Lists every public field through reflection. The four array fields are written out
         // element by element with rich-text bold tags.
-        System.Reflection.FieldInfo[] finfo = typeof(GameRoundData).GetFields();   // 得到类的所有字段
-        foreach (var f in finfo)
+        System.Reflection.FieldInfo[] fields = typeof(GameRoundData).GetFields();   // 得到类的所有字段
+        foreach (var f in fields)
         {
             if (f.Name == "cutGradedStat" || f.Name == "cutDigitStat" || f.Name == "cutDigitStat_Graded" || f.Name == "unlockDigitTime")
             {
-                float[] xxs = f.GetValue(this) as float[];
-                int len = xxs.Length;
+                float[] values = f.GetValue(this) as float[];
+                int len = values.Length;
                 string arrayStr = f.Name + ": [ <b>";
                 for (int i = 0; i < len; i++)
                 {
-                    arrayStr += xxs[i] + ",";
+                    arrayStr += values[i] + ",";
                 }
                 arrayStr += "</b> ]\n";
                 str += arrayStr;

@@ -47,16 +47,16 @@ public class Global : MonoBehaviour
     /// <returns></returns>
     public static Color String2Color(string colorStr)
     {
-        string aa = colorStr;
+        string hex = colorStr;
         // Drops the first character when there are more than six, such as a leading '#'; input is
         // expected to be six hex digits after that.
         if (colorStr.Length > 6)
         {
-            aa = colorStr.Remove(0, 1);
+            hex = colorStr.Remove(0, 1);
         }
-        int r = int.Parse(aa.Substring(0, 2), NumberStyles.HexNumber);
-        int g = int.Parse(aa.Substring(2, 2), NumberStyles.HexNumber);
-        int b = int.Parse(aa.Substring(4, 2), NumberStyles.HexNumber);
+        int r = int.Parse(hex.Substring(0, 2), NumberStyles.HexNumber);
+        int g = int.Parse(hex.Substring(2, 2), NumberStyles.HexNumber);
+        int b = int.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
         return new Color((float)r / 255, (float)g / 255, (float)b / 255);
     }
 
@@ -77,11 +77,9 @@ public class Global : MonoBehaviour
 
     public static long NowSecond()
     {
-        long n1 = System.DateTime.Now.Ticks;
         System.DateTime d = new DateTime(1970, 1, 1, 0, 0, 0, 0);
         // Seconds since 1970 based on local time, not UTC, because DateTime.Now is local.
-        long n0 = (n1 - d.Ticks) / 10000000;
-        return n0;
+        return (System.DateTime.Now.Ticks - d.Ticks) / TimeSpan.TicksPerSecond;
     }
 
     /// <summary>
@@ -223,9 +221,7 @@ public class Global : MonoBehaviour
     /// <returns></returns>
     public static GameObject GP(string name)
     {
-        GameObject a = (GameObject)Instantiate(Resources.Load("Prefab/" + name));
-
-        return a;
+        return (GameObject)Instantiate(Resources.Load("Prefab/" + name));
     }
 
     /// <summary>
@@ -234,13 +230,13 @@ public class Global : MonoBehaviour
     public static string GetClientAssetPath(string p)
     {
         string path = Application.dataPath + "/Raw/" + GC.Config.streamingAssetsVersion + "/" + p;
-        // Platform 3 uses StreamingAssets under dataPath and platform 2 uses streamingAssetsPath;
+        // The editor uses StreamingAssets under dataPath and Android uses streamingAssetsPath;
         // any other platform uses the Raw folder.
-        if (ClientSystem.Platform() == 3)
+        if (ClientSystem.Platform() == ClientSystem.Editor)
         {
             path = Application.dataPath + "/StreamingAssets/" + GC.Config.streamingAssetsVersion + "/" + p;
         }
-        else if (ClientSystem.Platform() == 2)
+        else if (ClientSystem.Platform() == ClientSystem.Android)
         {
             path = Application.streamingAssetsPath + "/" + GC.Config.streamingAssetsVersion + "/" + p;
         }
@@ -256,13 +252,13 @@ public class Global : MonoBehaviour
     {
         string path = Application.dataPath + "/Raw/" + GC.Config.streamingAssetsVersion
             + "/Localization/" + GC.Localization.Language.ActivLanguageTag + "/" + p;
-        if (ClientSystem.Platform() == 3)
+        if (ClientSystem.Platform() == ClientSystem.Editor)
         {
             path = Application.dataPath + "/StreamingAssets/" + GC.Config.streamingAssetsVersion
             + "/Localization/" + GC.Localization.Language.ActivLanguageTag + "/" + p;
 
         }
-        else if (ClientSystem.Platform() == 2)
+        else if (ClientSystem.Platform() == ClientSystem.Android)
         {
             path = Application.streamingAssetsPath + "/" + GC.Config.streamingAssetsVersion + "/"
             + "Localization/" + GC.Localization.Language.ActivLanguageTag + "/" + p;
@@ -305,19 +301,19 @@ public class Global : MonoBehaviour
     /// <returns></returns>
     public static Sprite LoadImg(string path, int width = 100, int height = 100)
     {
-        FileStream stb = new FileStream(GetClientAssetPath(path),
+        FileStream stream = new FileStream(GetClientAssetPath(path),
             FileMode.Open, FileAccess.Read);
-        stb.Seek(0, SeekOrigin.Begin);
-        Byte[] byt = new byte[stb.Length];
-        stb.Read(byt, 0, (int)stb.Length);
-        stb.Close();
-        stb.Dispose();
-        stb = null;
+        stream.Seek(0, SeekOrigin.Begin);
+        Byte[] bytes = new byte[stream.Length];
+        stream.Read(bytes, 0, (int)stream.Length);
+        stream.Close();
+        stream.Dispose();
+        stream = null;
         // The sprite rect uses the width and height given, not the decoded image size, so they
         // must match the file.
-        Texture2D mm = new Texture2D(width, height);
-        mm.LoadImage(byt);
-        return Sprite.Create(mm, new Rect(0, 0, width, height), new Vector2(0.5f, 0.5f));
+        Texture2D texture = new Texture2D(width, height);
+        texture.LoadImage(bytes);
+        return Sprite.Create(texture, new Rect(0, 0, width, height), new Vector2(0.5f, 0.5f));
     }
 
     /// <summary>
@@ -335,35 +331,35 @@ public class Global : MonoBehaviour
         }
         string a = "";
 
-        if (GC_Utility.ClientSystem.Platform() != 2)
+        if (ClientSystem.Platform() != ClientSystem.Android)
         {
-            FileStream stb = new FileStream(p,
+            FileStream stream = new FileStream(p,
                FileMode.Open, FileAccess.Read);
-            stb.Seek(0, SeekOrigin.Begin);
-            Byte[] byt = new byte[stb.Length];
-            stb.Read(byt, 0, (int)stb.Length);
-            stb.Close();
-            stb.Dispose();
-            a = Encoding.UTF8.GetString(byt);
-            stb = null;
+            stream.Seek(0, SeekOrigin.Begin);
+            Byte[] bytes = new byte[stream.Length];
+            stream.Read(bytes, 0, (int)stream.Length);
+            stream.Close();
+            stream.Dispose();
+            a = Encoding.UTF8.GetString(bytes);
+            stream = null;
         }
         else
         {
-            WWW lol = new WWW(p);
+            WWW www = new WWW(p);
             // Busy-waits on the request, blocking the main thread until it is done.
             while (true)
             {
-                if (lol.isDone)
+                if (www.isDone)
                 {
                     break;
                 }
             }
-            if (lol.error != null)
+            if (www.error != null)
             {
                 Debug.LogError("error : " + p);
                 return "";
             }
-            a = lol.text;
+            a = www.text;
         }
 
         return a;
@@ -408,41 +404,41 @@ public class Global : MonoBehaviour
         string re = "";
         string path = Application.persistentDataPath + "/" + _fold + "/";
 
-        if (GC_Utility.ClientSystem.Platform() != 2)
+        if (ClientSystem.Platform() != ClientSystem.Android)
         {
             if (Directory.Exists(path))
             {
                 string path2 = path + _file;
                 if (File.Exists(path2))
                 {
-                    FileStream stb = new FileStream(path2,
+                    FileStream stream = new FileStream(path2,
                      FileMode.Open, FileAccess.Read);
-                    stb.Seek(0, SeekOrigin.Begin);
-                    Byte[] byt = new byte[stb.Length];
-                    stb.Read(byt, 0, (int)stb.Length);
-                    stb.Close();
-                    stb.Dispose();
-                    stb = null;
-                    re = System.Text.Encoding.UTF8.GetString(byt);
+                    stream.Seek(0, SeekOrigin.Begin);
+                    Byte[] bytes = new byte[stream.Length];
+                    stream.Read(bytes, 0, (int)stream.Length);
+                    stream.Close();
+                    stream.Dispose();
+                    stream = null;
+                    re = System.Text.Encoding.UTF8.GetString(bytes);
                 }
             }
         }
         else
         {
-            WWW lol = new WWW(path + _file);
+            WWW www = new WWW(path + _file);
             while (true)
             {
-                if (lol.isDone)
+                if (www.isDone)
                 {
                     break;
                 }
             }
-            if (lol.error != null)
+            if (www.error != null)
             {
                 Debug.LogError("error : " + path + _file);
                 return "";
             }
-            re = lol.text;
+            re = www.text;
         }
         return re;
     }

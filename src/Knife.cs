@@ -118,13 +118,13 @@ public class Knife : GameEntity
         // point on the camera itself.
         T.position = m_Cam.ScreenToWorldPoint(Input.mousePosition + new Vector3(0.0f, 0.0f, camZ));
 
-        // Swing checks run at most every m_Time2 seconds: 0.2 s after a sound has played,
+        // Swing checks run at most every m_SwingInterval seconds: 0.2 s after a sound has played,
         // otherwise 0.1 s.
-        if (Time.time - m_Time > m_Time2)
+        if (Time.time - m_Time > m_SwingInterval)
         {
 
             m_Time = Time.time;
-            m_Time2 = 0.1f;
+            m_SwingInterval = 0.1f;
 
 
             float distance = Vector3.Distance(m_Pos, T.position);
@@ -142,9 +142,9 @@ public class Knife : GameEntity
                     if (Game.Scenery.isOpenKnifeMark)
                     {
 
-                        KnifeMark kif = (KnifeMark)Object.Instantiate(Game.Prefab.knifeMarkPrefab, Vector3.zero, new Quaternion());
-                        kif.T.SetParent(Game.Temp, false);
-                        kif.Init(m_Pos, T.position);
+                        KnifeMark mark = Object.Instantiate(Game.Prefab.knifeMarkPrefab, Vector3.zero, new Quaternion());
+                        mark.T.SetParent(Game.Temp, false);
+                        mark.Init(m_Pos, T.position);
 
                     }
 
@@ -157,7 +157,7 @@ public class Knife : GameEntity
                     int random = Global.GetRndInt(1, 9, 1);
                     GC.Director.Sound.Play("Knife" + random, PelveVia.Director.GC_SoundType.Sound);
 
-                    m_Time2 = 0.2f;
+                    m_SwingInterval = 0.2f;
                 }
 
                 // The sample point only advances past the 2-unit threshold, so short moves add up
@@ -179,7 +179,7 @@ public class Knife : GameEntity
         {
             
 
-            GameObject go = (GameObject)Object.Instantiate(Game.Prefab.knifeTrackPrefab, T.position, new Quaternion());
+            GameObject go = Object.Instantiate(Game.Prefab.knifeTrackPrefab, T.position, new Quaternion());
             go.transform.SetParent(m_HitTrackContainer, false);
 
             m_HitSum += 1;
@@ -188,9 +188,9 @@ public class Knife : GameEntity
         else
         {
 
-            Transform lastChild = m_HitTrackContainer.GetChild(0);
-            lastChild.position = T.position;
-            lastChild.SetAsLastSibling();
+            Transform oldest = m_HitTrackContainer.GetChild(0);
+            oldest.position = T.position;
+            oldest.SetAsLastSibling();
 
         }
 
@@ -228,7 +228,7 @@ public class Knife : GameEntity
                     if (t3 == null)
                     {
 
-                        t3 = ((GameObject)Object.Instantiate(Game.Prefab.knifeColliderPrefab, newPos, new Quaternion())).transform;
+                        t3 = Object.Instantiate(Game.Prefab.knifeColliderPrefab, newPos, new Quaternion()).transform;
                         t3.SetParent(m_HitCollideContainer, false);
 
                         t3.name = i + "-" + j;
@@ -254,7 +254,7 @@ public class Knife : GameEntity
     }
 
     float m_Time;
-    float m_Time2 = 0.1f;
+    float m_SwingInterval = 0.1f;
 
     public static float camZ = 80.0f;
 
@@ -300,10 +300,10 @@ public class Knife : GameEntity
         if (Input.GetMouseButtonUp(0))
         {
 
-            float distance = GameData.Data.Now.cutTotal - m_MouseDownCutCardTotal;
+            float cutCount = GameData.Data.Now.cutTotal - m_MouseDownCutCardTotal;
 
-            if (GameData.Data.Now.aCutMax < distance)
-                GameData.Data.Now.aCutMax = distance;
+            if (GameData.Data.Now.aCutMax < cutCount)
+                GameData.Data.Now.aCutMax = cutCount;
 
 
             m_Effect.Active = false;
