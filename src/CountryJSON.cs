@@ -54,17 +54,17 @@ public class CountryJSON {
 				// Holds at most 20 countries, taken by rising hot rank 0 to 19; countries with hot
 				// -1 are never picked.
 				con.countryList = new CountryLi[20];
-				int wz = 0;
+				int slot = 0;
 				for (int i = 0; i < 20; i++){
 					for (int j = 0; j < json.continentList.Length; j++) {
 						int cNum = json.continentList [j].countryList.Length;
 						for (int k = 0; k < cNum; k++) {
 							if (json.continentList [j].countryList [k].hot == i) {
-								con.countryList [wz] = json.continentList [j].countryList [k];
-								// Once slot 19 is filled wz stays at 19, so any later matches
+								con.countryList [slot] = json.continentList [j].countryList [k];
+								// Once slot 19 is filled slot stays at 19, so any later matches
 								// overwrite that last slot.
-								if (wz >= 19) break;
-							    wz++;
+								if (slot >= 19) break;
+							    slot++;
 							}
 						}
 					}

@@ -49,7 +49,7 @@ public class DropDiamonds : GameEntity
     public void AddDiamond(int num)
     {
         Vector3 pos;
-        Transform cache;
+        Transform diamond;
 
         // At most 50 per call. Total grows by the capped count.
         if (num > 50)
@@ -62,15 +62,15 @@ public class DropDiamonds : GameEntity
             pos.x = UnityEngine.Random.value * this.m_Size - this.m_Size/2.0f;
             pos.z = UnityEngine.Random.value * this.m_Size - this.m_Size / 2.0f;
             pos.y = 5.0f+UnityEngine.Random.value * 30.0f;
-            cache = GameObject.Instantiate(
+            diamond = GameObject.Instantiate(
                 this.diamondPrefab, 
                 Vector3.zero, 
                 new Quaternion()).transform;
-            cache.SetParent(this.T, false);
-            cache.localPosition = pos;
-            cache.localRotation = new Quaternion(UnityEngine.Random.value, UnityEngine.Random.value, UnityEngine.Random.value, UnityEngine.Random.value);
+            diamond.SetParent(this.T, false);
+            diamond.localPosition = pos;
+            diamond.localRotation = new Quaternion(UnityEngine.Random.value, UnityEngine.Random.value, UnityEngine.Random.value, UnityEngine.Random.value);
             // Each diamond is 0.25× to 1× the prefab's scale.
-            cache.localScale = cache.localScale * (UnityEngine.Random.value * 0.75f + 0.25f);
+            diamond.localScale = diamond.localScale * (UnityEngine.Random.value * 0.75f + 0.25f);
 
         }
         this.m_Total += num;

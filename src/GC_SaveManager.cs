@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// √本地存储管理器
+/// 本地存储管理器
 /// </summary>
 public class GC_SaveManager : GC_BaseManager
 {
@@ -16,7 +16,7 @@ public class GC_SaveManager : GC_BaseManager
     }
 
     /// <summary>
-    /// 加√载数据
+    /// 加载数据
     /// </summary>
     public string Load(string key)
     {

@@ -39,14 +39,14 @@ public class GC_UIPhotoWall : GC_UIForm {
 		GC_UIPhotoWallLi.h = (int)(GC_UIPhotoWallLi.w * imgSize.y / imgSize.x);
 		float topY = -GC_UIPhotoWallLi.h/1.5f;
 		Rect rect = new Rect (0, 0, imgSize.x, imgSize.y); 
-		int wz = 0;
+		int count = 0;
 		for (int i = 0, imax = t2ds.Length; i < imax;i++){
 			if (t2ds [i] != null) {
 				Vector2 pos = Vector2.zero;
 				// Column 0, 1 and 2 map to x offsets of -1, 0 and +1 cell widths, so the middle
 				// column sits on the anchor.
-				pos.x = (wz%line-1) * (GC_UIPhotoWallLi.w+marginX);
-				pos.y = topY - wz/line * (GC_UIPhotoWallLi.h+marginY);
+				pos.x = (count%line-1) * (GC_UIPhotoWallLi.w+marginX);
+				pos.y = topY - count/line * (GC_UIPhotoWallLi.h+marginY);
 				GC_UIPhotoWallLi li = Instantiate (prefab, pos, new Quaternion ());
 				// SetParent with false keeps local values, and the anchored position is set again
 				// after parenting.
@@ -54,12 +54,12 @@ public class GC_UIPhotoWall : GC_UIForm {
 				li.SetTexture (t2ds [i], rect);
 				li.RT.anchoredPosition = pos;
 				li.RT.sizeDelta = new Vector2 (GC_UIPhotoWallLi.w, GC_UIPhotoWallLi.h);
-				wz++;
+				count++;
 			}
 		}
 		Vector2 size = wall.sizeDelta;
 		// As many rows as the photos fill, so 6 photos give 2 rows and 7 give 3.
-		size.y = ((wz+line-1)/line) * (GC_UIPhotoWallLi.h+marginY);
+		size.y = ((count+line-1)/line) * (GC_UIPhotoWallLi.h+marginY);
 		wall.sizeDelta = size;
 	}
 }

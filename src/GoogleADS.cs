@@ -264,10 +264,10 @@ public class GoogleADS: GC_Entity{
     private void Trace(string str) {
         GC.Trace.Log (str);
     }
-    private void SendEvent(GoogleAds_Ad_Type type, GoogleAds_Event_Type eve, string msg){
+    private void SendEvent(GoogleAds_Ad_Type type, GoogleAds_Event_Type eventType, string msg){
         // With no subscriber, events are dropped.
         if (GoogleADSEventListener != null) {
-            this.GoogleADSEventListener (type, eve, msg);
+            this.GoogleADSEventListener (type, eventType, msg);
         }
     }
     /// <summary>
@@ -277,7 +277,7 @@ public class GoogleADS: GC_Entity{
     internal class ADSetting{
         public ADGroup[] adGroups;
         /// <summary>
-        /// Matches the enum's hash code, its integer value, against the ClientSystem platform id,
+        /// Matches the enum's integer value against the ClientSystem platform id,
         /// so enum values must equal those ids. The last matching group wins; with no match this
         /// returns "unexpected_platform".
         /// </summary>
@@ -291,7 +291,7 @@ public class GoogleADS: GC_Entity{
             for(int i=0; i<len; i++)
             {
                 //因为类型转换，仅由转换
-                if (adGroups [i].platform.GetHashCode () == GC_Utility.ClientSystem.Platform ()) {
+                if ((int)adGroups [i].platform == GC_Utility.ClientSystem.Platform ()) {
                     str = adGroups [i].appId;
                     res = adGroups [i].platform.ToString ();
                 }
@@ -309,7 +309,7 @@ public class GoogleADS: GC_Entity{
             for(int i=0; i<len; i++)
             {
                 //因为类型转换，仅由转换
-                if (adGroups [i].platform.GetHashCode () == GC_Utility.ClientSystem.Platform ()) {
+                if ((int)adGroups [i].platform == GC_Utility.ClientSystem.Platform ()) {
                     str = adGroups [i].GetADUnitId (type);
                     res = adGroups [i].platform.ToString ();
                 }

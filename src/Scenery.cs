@@ -17,11 +17,11 @@ public class Scenery : GameEntity
         // matches, every scenery is hidden.
         for (int i = 0; i < T.Find("Normal").childCount; i++)
         {
-            Transform son = T.Find("Normal").GetChild(i);
-            if (son.name != t)
-                son.gameObject.SetActive(false);
+            Transform child = T.Find("Normal").GetChild(i);
+            if (child.name != t)
+                child.gameObject.SetActive(false);
             else
-                son.gameObject.SetActive(true);
+                child.gameObject.SetActive(true);
         }
     }
 
@@ -37,8 +37,8 @@ public class Scenery : GameEntity
             int r = 0;
             for (int i = 0; i < T.Find("Normal").childCount; i++)
             {
-                Transform son = T.Find("Normal").GetChild(i);
-                if (son.gameObject.activeSelf)
+                Transform child = T.Find("Normal").GetChild(i);
+                if (child.gameObject.activeSelf)
                 {
                     r = i;
                     break;

@@ -12,7 +12,7 @@ public class SceneryEffect : GameEntity
     private Vector3       m_PosTo;
 
     private int           m_PLCount = 100;
-    private float         m_DumSpeed = 0.005f;
+    private float         m_DampSpeed = 0.005f;
     private int           m_Count = 100;
     private int           m_WaitCount = 50;
 
@@ -77,7 +77,7 @@ public class SceneryEffect : GameEntity
         }
         else if (m_Count > m_WaitCount)
         {
-            m_Cylinder.localPosition =  Vector3.Lerp(m_Cylinder.localPosition, m_PosTo, m_DumSpeed);
+            m_Cylinder.localPosition =  Vector3.Lerp(m_Cylinder.localPosition, m_PosTo, m_DampSpeed);
         }
     }
 }

@@ -67,13 +67,13 @@ public class UI_AwordDiamond : GC_UIWeiget
     }
 
 
-    private void GoogleADSEventListener(GoogleAds_Ad_Type type, GoogleAds_Event_Type eve, string msg)
+    private void GoogleADSEventListener(GoogleAds_Ad_Type type, GoogleAds_Event_Type eventType, string msg)
     {
-        GC.Trace.Log("UI_AwordDiamond eve: " + eve.ToString());
+        GC.Trace.Log("UI_AwordDiamond eve: " + eventType.ToString());
         GC.Trace.Log("UI_AwordDiamond msg: " + msg);
         // Pays only if Rewarded_UserEarnedReward arrived before the close. Closing early pays
         // nothing.
-        if (eve == GoogleAds_Event_Type.Rewarded_Closed)
+        if (eventType == GoogleAds_Event_Type.Rewarded_Closed)
         {
             GoogleADS.Instance.GoogleADSEventListener -= GoogleADSEventListener;
             if (m_IsAword)
@@ -81,7 +81,7 @@ public class UI_AwordDiamond : GC_UIWeiget
                 AddDiamond();
             }
         }
-        else if (eve == GoogleAds_Event_Type.Rewarded_UserEarnedReward)
+        else if (eventType == GoogleAds_Event_Type.Rewarded_UserEarnedReward)
         {
             m_IsAword = true;
         }

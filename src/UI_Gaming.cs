@@ -41,13 +41,13 @@ public class UI_Gaming : GC_UIWeiget
         // replies.
         if (GameData.Data.Now.time > 10)
         {
-            GC_UISimplePause.OpenUI().ActionListener += Usp_ActionListener;
+            GC_UISimplePause.OpenUI().ActionListener += SimplePause_ActionListener;
         }
     }
 
-    private void Usp_ActionListener(GC_UISimplePause e)
+    private void SimplePause_ActionListener(GC_UISimplePause e)
     {
-        e.ActionListener -= Usp_ActionListener;
+        e.ActionListener -= SimplePause_ActionListener;
         if (GameData.Data.Now.time > 10 && e.Action == SimplePauseAction.Exit)
         {
             // Cancels this widget's pending invokes before leaving the round.
@@ -95,12 +95,11 @@ public class UI_Gaming : GC_UIWeiget
     {
         if (m_IsActive)
         {
-            // Despite their names, m holds the seconds and s the minutes; seconds are not
-            // zero-padded, so 65 shows as "1:5".
-            int m = (int)GameData.Data.Now.time % 60;
-            int s = (int)GameData.Data.Now.time / 60;
+            // Seconds are not zero-padded, so 65 shows as "1:5".
+            int seconds = (int)GameData.Data.Now.time % 60;
+            int minutes = (int)GameData.Data.Now.time / 60;
             uiScore.Num = GameData.Data.Now.score;
-            timeText.text = s + ":" + m;
+            timeText.text = minutes + ":" + seconds;
             // Depends on Stat.Active not being null for the current mode.
             bestScoreText.text = "Best " + (int)GameData.Data.Stat.Active.score;
             diamondText.text = GC.Player.Data.PlayerProperty.Diamond.ToString();

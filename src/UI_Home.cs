@@ -28,24 +28,24 @@ public class UI_Home : GC_UIWeiget {
         // and throws.
         m_HomeMenu3D = GameObject.Find ("_Game/Scenery/Home Menu 3D").GetComponent<HomeMenu>();
 
-        clearBtn.ClickListener += BtnclickListener;
-        diamondBtn.ClickListener += BtnclickListener;
-        playerBtn.ClickListener += BtnclickListener;
-        vipBtn.ClickListener += BtnclickListener;
-        rankingBtn.ClickListener += BtnclickListener;
-        settingBtn.ClickListener += BtnclickListener;
+        clearBtn.ClickListener += Btn_ClickListener;
+        diamondBtn.ClickListener += Btn_ClickListener;
+        playerBtn.ClickListener += Btn_ClickListener;
+        vipBtn.ClickListener += Btn_ClickListener;
+        rankingBtn.ClickListener += Btn_ClickListener;
+        settingBtn.ClickListener += Btn_ClickListener;
 
         // Sets how often OnElapseUpdate refreshes the diamond text.
         ElapseTime = 0.2f;
 
         // On Android the diamond and VIP buttons lose their handlers and the VIP button is hidden.
         if(GC_Utility.ClientSystem.Platform()==GC_Utility.ClientSystem.Android){
-            diamondBtn.ClickListener -= BtnclickListener;
-            vipBtn.ClickListener -= BtnclickListener;
+            diamondBtn.ClickListener -= Btn_ClickListener;
+            vipBtn.ClickListener -= Btn_ClickListener;
             vipBtn.G.SetActive (false);
         }
     }
-    void BtnclickListener (GC_UIButton e)
+    void Btn_ClickListener (GC_UIButton e)
     {
         if(e==clearBtn){
             // Clears all saved data with no confirmation.

@@ -41,19 +41,19 @@ public class UI_Buff : GC_UIWeiget
         }
 
         int j = 0;
-        float offset = (float)-((m - 1) * num) / 2.0f;
+        float offset = -((m - 1) * num) / 2.0f;
         for (int i = 0; i < T.childCount; i++)
         {
 
             // Every child needs a UI_BuffLi component.
-            UI_BuffLi uibl = T.GetChild(i).GetComponent<UI_BuffLi>();
-            if (uibl.G.activeSelf)
+            UI_BuffLi li = T.GetChild(i).GetComponent<UI_BuffLi>();
+            if (li.G.activeSelf)
             {
 
                 Vector2 v2 = Vector2.zero;
                 v2.x = offset + num * j;
 
-                uibl.Pos = v2;
+                li.Pos = v2;
 
                 j++;
 
@@ -69,16 +69,16 @@ public class UI_Buff : GC_UIWeiget
     UI_BuffLi GetLi(string buff)
     {
 
-        UI_BuffLi uibl = null;
+        UI_BuffLi li = null;
 
         if (buff == "fever")
-            uibl = feverUI;
+            li = feverUI;
         else if (buff == "double")
-            uibl = doubleUI;
+            li = doubleUI;
         else if (buff == "frozen")
-            uibl = frozenUI;
+            li = frozenUI;
 
-        return uibl;
+        return li;
 
     }
 }
