@@ -11,13 +11,13 @@ public class Loading : MonoBehaviour
         GC_UILoading.Loading();
 
         // The overlay ends when the scene that SceneJump asked for has loaded.
-        GC.Scene.LoadSuccessLstener += LoadSuccessLstener;
+        GC.Scene.LoadSuccessListener += LoadSuccessListener;
         GC.Scene.Load(SceneJump.nextSceneName);
     }
 
-    void LoadSuccessLstener(string loadedSceneName)
+    void LoadSuccessListener(string loadedSceneName)
     {
-        GC.Scene.LoadSuccessLstener -= LoadSuccessLstener;
+        GC.Scene.LoadSuccessListener -= LoadSuccessListener;
         GC_UILoading.LoadingFinish();
     }
 }

@@ -27,7 +27,7 @@ public class WidgetTests
         var cards = grid.container = (RectTransform)Ui("Cards", grid.T).transform;
         grid.Prefab = "UI/Common/Grid View/UI Grid View Card";
         GC_UIGridViewCard picked = null;
-        grid.GirdChoosedCardLstener += c => picked = c;
+        grid.GridChoosedCardListener += c => picked = c;
         grid.Init(17, 5, 3);
         host.Frames(1);
         Assert.Equal("15 (150.0, -160.0)", cards.childCount + " " + ((RectTransform)cards.Find("6")).anchoredPosition);

@@ -21,10 +21,10 @@ namespace PelveVia.GameSetting {
             m_Container = T.Find("Check Box/Chooser");
             m_Btn = T.Find("Check Box").GetComponent<GC_UIButton>();
 
-            m_Btn.ClickListener += ClickLstener;
+            m_Btn.ClickListener += ClickListener;
         }
 
-        private void ClickLstener (GC_UIButton e) {
+        private void ClickListener (GC_UIButton e) {
             OpenChooser();
         }
 
@@ -45,11 +45,11 @@ namespace PelveVia.GameSetting {
         /// 删除事件
         /// </summary>
         public void Del () {
-            m_Btn.ClickListener -= ClickLstener;
+            m_Btn.ClickListener -= ClickListener;
 
             int length = m_Container.childCount;
             for (int i = 0; i < length; i++) {
-                m_Container.GetChild(i).GetComponent<GC_UILanguageCard>().ChoosedListener -= LiChoosedLstener;
+                m_Container.GetChild(i).GetComponent<GC_UILanguageCard>().ChoosedListener -= LiChoosedListener;
             }
         }
 
@@ -91,14 +91,14 @@ namespace PelveVia.GameSetting {
                     li.transform.SetParent( m_Container, false);
                     li.GetComponent<RectTransform>().anchoredPosition = new Vector2( x, y);
 
-                    li.ChoosedListener += LiChoosedLstener;
+                    li.ChoosedListener += LiChoosedListener;
                     li.Init( languageDataList[i].tag);
                     li.Title = languageDataList[i].title;
                 }
             }
         }
 
-        private void LiChoosedLstener (GC_UILanguageCard card) {
+        private void LiChoosedListener (GC_UILanguageCard card) {
             m_Container.gameObject.SetActive( false);
             m_LanguageImg.sprite = card.Sprite;
             m_LanguageStr = card.Language;
@@ -131,10 +131,10 @@ namespace PelveVia.GameSetting {
             m_Title = T.Find("Title").GetComponent<Text>();
             m_Btn = m_Icon.GetComponent<GC_UIButton>();
 
-            m_Btn.ClickListener += ClickLstener;
+            m_Btn.ClickListener += ClickListener;
         }
 
-        private void ClickLstener (GC_UIButton e) {
+        private void ClickListener (GC_UIButton e) {
             if (ChoosedListener != null) ChoosedListener( this);
         }
 

@@ -7,7 +7,7 @@ namespace PelveVia.Scene{
     public class GC_SceneManager : GC_BaseManager
     {
         public delegate void EventHandler(string loadedSceneName);
-        public event EventHandler LoadSuccessLstener;
+        public event EventHandler LoadSuccessListener;
 
 
         private string m_LoadSceneName = "";
@@ -32,9 +32,9 @@ namespace PelveVia.Scene{
             yield return m_Async;
 
             // Listeners receive the scene name only after the async load completes.
-            if(LoadSuccessLstener != null)
+            if(LoadSuccessListener != null)
             {
-                LoadSuccessLstener(n);
+                LoadSuccessListener(n);
             }
         }
 

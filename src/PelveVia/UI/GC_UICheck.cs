@@ -45,10 +45,10 @@ namespace PelveVia.UI
             m_CheckBarImg = m_CheckBar.GetComponent<Image>();
             m_InitPos = m_CheckBar.anchoredPosition;
             // Each click flips the state, and flipping raises changeListener.
-            m_Btn.ClickListener += ClickLstener;
+            m_Btn.ClickListener += ClickListener;
         }
         //Click
-        private void ClickLstener(GC_UIButton e) {
+        private void ClickListener(GC_UIButton e) {
             Check = !Check;
         }
         //Title

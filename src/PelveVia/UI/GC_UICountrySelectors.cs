@@ -13,7 +13,7 @@ namespace PelveVia.UI
         // SETTING
         //**************************************************
         public const string TAG = "UI/Common/Country Selectors/UI Country Selectors";
-        public delegate void EventHandler(GC_UICountrySelectors e);//Choosed Lstener
+        public delegate void EventHandler(GC_UICountrySelectors e);//Choosed Listener
         //**************************************************
         // INJECTION
         //**************************************************

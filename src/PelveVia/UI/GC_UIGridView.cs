@@ -19,8 +19,8 @@ namespace PelveVia.UI
         // CALLBACK
         //**************************************************
         public delegate void EventHandler(GC_UIGridViewCard card);
-        //Choosed Girid Lstener
-        public event EventHandler GirdChoosedCardLstener;
+        //Choosed Grid Listener
+        public event EventHandler GridChoosedCardListener;
         //**************************************************
         // SETTING
         //**************************************************
@@ -34,10 +34,10 @@ namespace PelveVia.UI
             base.Awake();
             m_UIpage = GC_UIPage.Get();
             m_UIpage.transform.SetParent(T, false);
-            m_UIpage.PageChangeListener += pageChangeLstener;
+            m_UIpage.PageChangeListener += pageChangeListener;
         }
-        //Page Change Lstener
-        void pageChangeLstener(GameObject e) {
+        //Page Change Listener
+        void pageChangeListener(GameObject e) {
             Change();
         }
         //Init First
@@ -55,10 +55,10 @@ namespace PelveVia.UI
         }
         //Del the grid
         public void Del() {
-            m_UIpage.PageChangeListener -= pageChangeLstener;
+            m_UIpage.PageChangeListener -= pageChangeListener;
             for (int i = container.childCount - 1; i >= 0; i--) {
                 GC_UIGridViewCard uiCard = container.GetChild(i).GetComponent<GC_UIGridViewCard>();
-                uiCard.choosedLstener -= CardChoosedLstener;
+                uiCard.choosedListener -= CardChoosedListener;
                 Destroy(uiCard.gameObject);
             }
         }
@@ -67,7 +67,7 @@ namespace PelveVia.UI
             //Delete All Child
             for (int i = container.childCount - 1; i >= 0; i--) {
                 GC_UIGridViewCard uiCard = container.GetChild(i).GetComponent<GC_UIGridViewCard>();
-                uiCard.choosedLstener -= CardChoosedLstener;
+                uiCard.choosedListener -= CardChoosedListener;
                 Destroy(uiCard.gameObject);
             }
             //Set Begin & End Int
@@ -89,14 +89,14 @@ namespace PelveVia.UI
                 uicard.I = I;
                 uicard.SetPos(pos);
                 uicard.Open();
-                uicard.choosedLstener += CardChoosedLstener;
+                uicard.choosedListener += CardChoosedListener;
                 I++;
             }
         }
-        //Card Choosed Lstener
-        private void CardChoosedLstener(GC_UIGridViewCard card) {
-            if (GirdChoosedCardLstener != null) {
-                GirdChoosedCardLstener(card);
+        //Card Choosed Listener
+        private void CardChoosedListener(GC_UIGridViewCard card) {
+            if (GridChoosedCardListener != null) {
+                GridChoosedCardListener(card);
             }
         }
         //Act

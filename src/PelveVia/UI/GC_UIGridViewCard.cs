@@ -16,8 +16,8 @@ namespace PelveVia.UI
         // CALLBACK
         //**************************************************
         public delegate void EventHandler(GC_UIGridViewCard card);
-        //Choosed Lstener
-        public event EventHandler choosedLstener;
+        //Choosed Listener
+        public event EventHandler choosedListener;
         //**************************************************
         // SETTING
         //**************************************************
@@ -37,10 +37,10 @@ namespace PelveVia.UI
             m_InitColor = T.GetComponent<Image>().color;
             m_Btn = T.GetComponent<GC_UIButton>();
             m_Btn.ActiveDefaultSound = false;
-            m_Btn.ClickListener += ClickLstener;
+            m_Btn.ClickListener += ClickListener;
         }
-        //ClickLstener
-        private void ClickLstener(GC_UIButton e) {
+        //ClickListener
+        private void ClickListener(GC_UIButton e) {
             bool isAct = false;
             if (m_Status != GC_UIGridViewCardStatus.Lock) {
                 isAct = true;
@@ -48,8 +48,8 @@ namespace PelveVia.UI
             // The listeners are called before CardChoosed, so overrides run after the grid has
             // been told.
             if (isAct) {
-                if (choosedLstener != null) {
-                    choosedLstener(this);
+                if (choosedListener != null) {
+                    choosedListener(this);
                 }
                 CardChoosed();
                 GC.Director.Sound.Play("UI Success", GC_SoundType.Sound);

@@ -27,7 +27,7 @@ namespace PelveVia.UI
         // CALLBACK
         //**************************************************
         public delegate void EventHandler(GameObject e);
-        //Page Change Lstener
+        //Page Change Listener
         public event EventHandler PageChangeListener;
         //**************************************************
         // FUNCTION - STATIC
@@ -65,7 +65,7 @@ namespace PelveVia.UI
                 pointRT.SetParent(T, false);
                 pointRT.anchoredPosition = pos;
                 pointRT.GetComponent<GC_UIButton>().MarkInitPos();
-                pointRT.GetComponent<GC_UIButton>().ClickListener += PointClickLstener;
+                pointRT.GetComponent<GC_UIButton>().ClickListener += PointClickListener;
                 pointRT.Find("Text").GetComponent<Text>().text = (i + 1).ToString();
             }
             if (m_IsInit) {//Init first
@@ -83,8 +83,8 @@ namespace PelveVia.UI
                 G.SetActive(true);
             }
         }
-        //Point Click Lstener
-        private void PointClickLstener(GC_UIButton e) {
+        //Point Click Listener
+        private void PointClickListener(GC_UIButton e) {
             // Reads the page back from the dot's label, so the label text must stay a plain
             // number.
             Page = int.Parse(e.transform.Find("Text").GetComponent<Text>().text);
@@ -170,7 +170,7 @@ namespace PelveVia.UI
                 // Renamed so a dot that is about to be destroyed cannot match a "p"+n name in the
                 // same frame.
                 go.name = "del";
-                go.GetComponent<GC_UIButton>().ClickListener -= PointClickLstener;
+                go.GetComponent<GC_UIButton>().ClickListener -= PointClickListener;
                 Destroy(go);
             }
         }

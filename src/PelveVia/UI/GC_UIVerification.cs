@@ -28,8 +28,8 @@ namespace PelveVia.UI
         // EVENT
         //**************************************************
         public delegate void EventHandler(GC_UIVerification e);
-        public event EventHandler VerificationSuccessListener;//Success Lstener
-        public event EventHandler VerificationFailureListener;//Failure Lstener
+        public event EventHandler VerificationSuccessListener;//Success Listener
+        public event EventHandler VerificationFailureListener;//Failure Listener
         //**************************************************
         // FUNCTION - STATIC
         //**************************************************
