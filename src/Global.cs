@@ -251,17 +251,17 @@ public class Global : MonoBehaviour
     public static string GetLocalizationAssetPath(string p)
     {
         string path = Application.dataPath + "/Raw/" + GC.Config.streamingAssetsVersion
-            + "/Localization/" + GC.Localization.Language.ActivLanguageTag + "/" + p;
+            + "/Localization/" + GC.Localization.Language.ActiveLanguageTag + "/" + p;
         if (ClientSystem.Platform() == ClientSystem.Editor)
         {
             path = Application.dataPath + "/StreamingAssets/" + GC.Config.streamingAssetsVersion
-            + "/Localization/" + GC.Localization.Language.ActivLanguageTag + "/" + p;
+            + "/Localization/" + GC.Localization.Language.ActiveLanguageTag + "/" + p;
 
         }
         else if (ClientSystem.Platform() == ClientSystem.Android)
         {
             path = Application.streamingAssetsPath + "/" + GC.Config.streamingAssetsVersion + "/"
-            + "Localization/" + GC.Localization.Language.ActivLanguageTag + "/" + p;
+            + "Localization/" + GC.Localization.Language.ActiveLanguageTag + "/" + p;
         }
         return path;
     }

@@ -245,7 +245,6 @@ namespace PelveVia.Director
         {
 
             parameters.CloneByOtherPS(m_InitParameters);
-            parameters.target.position = parameters.target.position;
 
         }
 
@@ -261,9 +260,9 @@ namespace PelveVia.Director
             base.Awake();
 
 
-            // With Platform() value 3 the mouse drives the camera, at triple turn speed and double
-            // damping; every other value uses touch.
-            if (GC_Utility.ClientSystem.Platform() != 3)
+            // In the editor the mouse drives the camera, at triple turn speed and double damping;
+            // every other platform uses touch.
+            if (GC_Utility.ClientSystem.Platform() != GC_Utility.ClientSystem.Editor)
             {
 
                 isTouchControl = true;
@@ -460,7 +459,7 @@ namespace PelveVia.Director
         }
 
         float m_FingerDistance;
-        float m_TemNum;
+        float m_LastFingerDistance;
 
         // 手势控制摄像机
         void TouchControl()
@@ -520,7 +519,7 @@ namespace PelveVia.Director
                 // A new pinch starts from its own spread.
                 if ((Input.GetTouch(0).phase == TouchPhase.Began) || (Input.GetTouch(1).phase == TouchPhase.Began))
                 {
-                    m_TemNum = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
+                    m_LastFingerDistance = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
                 }
 
                 //双点缩放
@@ -532,17 +531,17 @@ namespace PelveVia.Director
                     // Only the direction comes from last frame's spread; the step scales with the
                     // current spread. Example: distanceSpeed 5, spread 400 px at 60 fps gives 5 *
                     // 400 * 0.04 / 60 ≈ 1.33 units.
-                    if (m_FingerDistance > m_TemNum)
+                    if (m_FingerDistance > m_LastFingerDistance)
                     {
                         parameters.distance -= Time.deltaTime * parameters.distanceSpeed * m_FingerDistance * 0.04f;
                     }
-                    else if (m_FingerDistance < m_TemNum)
+                    else if (m_FingerDistance < m_LastFingerDistance)
                     {
                         parameters.distance += Time.deltaTime * parameters.distanceSpeed * m_FingerDistance * 0.04f;
                     }
 
                     // Holds the spread from the last moved frame.
-                    m_TemNum = m_FingerDistance;
+                    m_LastFingerDistance = m_FingerDistance;
 
                 }
 

@@ -33,7 +33,7 @@ namespace PelveVia.Event
             }
         }
 
-        public void DispachEvent(GC_GameEventArgs e)
+        public void DispatchEvent(GC_GameEventArgs e)
         {
             if (m_Handlers.ContainsKey(e.Id))
             {

@@ -11,7 +11,7 @@ namespace PelveVia.Localization
         /// <summary>
         /// Expects a "tag&lt;TAB&gt;title" line; with no tab the fields keep their earlier values.
         /// </summary>
-        public void init(string k)
+        public void Init(string k)
         {
 	        string[] strs = k.Split('\t');
 

@@ -3,7 +3,7 @@ namespace PelveVia.Localization
     public class GC_Language
     {
         /// <summary>
-        /// Tag and id only change together, in the ActivLanguageTag setter.
+        /// Tag and id only change together, in the ActiveLanguageTag setter.
         /// </summary>
         private string m_ActiveTag = "China"; // default China
         private int m_ActiveTagID = 0;
@@ -22,7 +22,7 @@ namespace PelveVia.Localization
                 tag = GC.GameSetting.Setting.language;
             }
             // A tag not found in the config leaves the previous tag and id unchanged.
-            ActivLanguageTag = tag;
+            ActiveLanguageTag = tag;
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace PelveVia.Localization
         /// <summary>
         /// 激活语言标签
         /// </summary>
-        public string ActivLanguageTag
+        public string ActiveLanguageTag
         {
             get { return m_ActiveTag; }
             set 

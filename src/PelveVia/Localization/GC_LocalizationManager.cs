@@ -62,7 +62,7 @@ namespace PelveVia.Localization
             for (int i = 0; i < max; i++)
             {
                 GC_DictLi dl = new GC_DictLi();
-                dl.init(strs[i]);
+                dl.Init(strs[i]);
 
                 m_Dicts[i] = dl;
             }

@@ -277,12 +277,12 @@ namespace PelveVia.UI
                 {
                     // The disabled look is m_InitColor at alpha 0.6. Re-enabling restores
                     // m_InitColor.
-                    Color d_Color = m_InitColor;
-                    d_Color.a = 0.6f;
+                    Color disabledColor = m_InitColor;
+                    disabledColor.a = 0.6f;
 
                     if (m_Img != null)
                     {
-                        m_Img.color = d_Color;
+                        m_Img.color = disabledColor;
                         return;
                     }
                 }

@@ -160,8 +160,7 @@ namespace PelveVia.UI
             {
                 // Slashes become underscores, e.g. "Shop/Item" is stored as "Shop_Item". A null
                 // value throws here.
-                string tag = value.Replace('/', '_');
-                m_FormTag = tag;
+                m_FormTag = value.Replace('/', '_');
             }
         }
         
@@ -217,7 +216,7 @@ namespace PelveVia.UI
             // the object is deactivated. Both kinds of listener see the form still active.
             GC_UIFormCloseArgs e    = new GC_UIFormCloseArgs();
             e.uiForm                = this;
-            GC.Event.DispachEvent(e);
+            GC.Event.DispatchEvent(e);
             if (closeListener != null)
             {
                 closeListener(this);

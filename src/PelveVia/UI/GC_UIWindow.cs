@@ -49,14 +49,14 @@ namespace PelveVia.UI
             this.T.SetAsLastSibling();
 
             // 将背景移动到最后面
-            var bf = this.T.Find("Basic Form UI") as RectTransform;
+            var background = this.T.Find("Basic Form UI") as RectTransform;
             // The background moves to the window's parent as the first sibling, so it draws behind
             // everything while the window sits last, on top. After this, Find on the window no
             // longer reaches it.
-            if(bf != null)
+            if(background != null)
             {
-                bf.SetParent(this.T.parent, false);
-                bf.SetAsFirstSibling();
+                background.SetParent(this.T.parent, false);
+                background.SetAsFirstSibling();
             }
         }
 
