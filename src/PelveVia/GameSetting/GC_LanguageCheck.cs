@@ -65,7 +65,7 @@ namespace PelveVia.GameSetting {
 
                 // 装载，总共有多少种语言？然后确定要生成多少行数据，每行3个
                 Vector2 childSize = new Vector2( 80, 80);
-                Vector2 childAB = new Vector2( 10, 10);
+                Vector2 childMargin = new Vector2( 10, 10);
                 // 每行3列的格子
                 int line = 3;
                 int length = languageDataList.Length;
@@ -74,18 +74,18 @@ namespace PelveVia.GameSetting {
                 int longestLine = length;
                 // 如果总的数量高于预设横排数量，那么按照预设横排数量设置最宽
                 if (longestLine > line) longestLine = line;
-                int longestH = (length + line - 1) / line;
+                int rows = (length + line - 1) / line;
                 // 编辑尺寸
-                Vector2 size = new Vector2( longestLine * (childSize.x + childAB.x) + childSize.x / 2 - childAB.x,
-                                                longestH * (childSize.y + childAB.y) + childSize.y / 2 + childAB.y);
+                Vector2 size = new Vector2( longestLine * (childSize.x + childMargin.x) + childSize.x / 2 - childMargin.x,
+                                                rows * (childSize.y + childMargin.y) + childSize.y / 2 + childMargin.y);
                 m_Container.GetComponent<RectTransform>().sizeDelta = size;
 
                 // 创建每个格子
                 for (int i = 0; i < length; i++) {
                     // 这是列的控制，自增，一共3列，所以%他
-                    float x = (i % line) * (childSize.x + childAB.x) + childSize.x / 4;
+                    float x = (i % line) * (childSize.x + childMargin.x) + childSize.x / 4;
                     // 这是行的控制，整除
-                    float y = -(i / line) * (childSize.y + childAB.y) - childSize.y / 4 - childAB.y;
+                    float y = -(i / line) * (childSize.y + childMargin.y) - childSize.y / 4 - childMargin.y;
                     // 创建prefab并让他呈现预期的位置
                     var li = GC_UILanguageCard.Get();
                     li.transform.SetParent( m_Container, false);
@@ -105,7 +105,7 @@ namespace PelveVia.GameSetting {
             if (ChoosedListener != null) ChoosedListener.Invoke( this, card.Language);
         }
 
-        public delegate void EventHandler (GC_UILanguageCheck e, string country);
+        public delegate void EventHandler (GC_UILanguageCheck e, string language);
     }
 
     public class GC_UILanguageCard : GC_Entity {
@@ -138,10 +138,10 @@ namespace PelveVia.GameSetting {
             if (ChoosedListener != null) ChoosedListener( this);
         }
 
-        public void Init (string _c) {
-            m_Language = _c;
+        public void Init (string language) {
+            m_Language = language;
 
-            m_Icon.sprite = GC_Atlas.GetSprite("PelveVia", "Language_" + _c);
+            m_Icon.sprite = GC_Atlas.GetSprite("PelveVia", "Language_" + language);
         }
 
         public Sprite Sprite {

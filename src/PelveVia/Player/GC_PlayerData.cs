@@ -115,9 +115,9 @@ namespace PelveVia.Player
 
             string data = "";
 
-            // Platform value 2 uses the Save/Load store and others use files; this must match
+            // Android uses the Save/Load store and other platforms use files; this must match
             // Save.
-            if (GC_Utility.ClientSystem.Platform() != 2)
+            if (GC_Utility.ClientSystem.Platform() != GC_Utility.ClientSystem.Android)
                 data = GC.Save.Load2File(m_SaveTag);
             else
                 data = GC.Save.Load(m_SaveTag);
@@ -128,11 +128,11 @@ namespace PelveVia.Player
             if (data != "")
             {
 
-                GC_PlayerData gpd = JsonUtility.FromJson<GC_PlayerData>(GC_Utility.Aes.De(data, m_SaveTag));
+                GC_PlayerData loaded = JsonUtility.FromJson<GC_PlayerData>(GC_Utility.Aes.De(data, m_SaveTag));
 
-                AccountData = gpd.m_AccountData;
-                PlayerProperty = gpd.m_PlayerProperty;
-                Stat = gpd.m_Stat;
+                AccountData = loaded.m_AccountData;
+                PlayerProperty = loaded.m_PlayerProperty;
+                Stat = loaded.m_Stat;
 
             }
             else
@@ -188,7 +188,7 @@ namespace PelveVia.Player
             // unreadable.
             string finalJSON = GC_Utility.Aes.En(JsonUtility.ToJson(this), m_SaveTag);
 
-            if (GC_Utility.ClientSystem.Platform() != 2)
+            if (GC_Utility.ClientSystem.Platform() != GC_Utility.ClientSystem.Android)
                 GC.Save.Save2File(m_SaveTag, finalJSON);
             else
                 GC.Save.Save(m_SaveTag, finalJSON);

@@ -214,11 +214,11 @@ namespace PelveVia.Player
             if (!e.IsError)
             {
 
-                PelveViaServiceAPI_BaseJSON baseJason = new PelveViaServiceAPI_BaseJSON(textHelper.text);
-                if (!baseJason.IsError)
+                PelveViaServiceAPI_BaseJSON baseJson = new PelveViaServiceAPI_BaseJSON(textHelper.text);
+                if (!baseJson.IsError)
                 {
 
-                    GC.Player.Data.AccountData.ChangeByJson(baseJason.data);
+                    GC.Player.Data.AccountData.ChangeByJson(baseJson.data);
 
                 }
 
@@ -286,7 +286,7 @@ namespace PelveVia.Player
         public void IAP_Purchase(PelveVia.Store.GC_IAPData goods)
         {
 
-            Data.PlayerProperty.IPA_Purchase(goods);
+            Data.PlayerProperty.IAP_Purchase(goods);
             Data.Save();
 
         }

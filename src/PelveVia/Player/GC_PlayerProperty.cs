@@ -74,7 +74,7 @@ namespace PelveVia.Player
             return m_ItemPurchases.FindAll(p => p == tag).Count;
         }
 
-        public void IPA_Purchase(GC_IAPData goods)
+        public void IAP_Purchase(GC_IAPData goods)
         {
             m_IAPPurchases.Add(goods.ID);
             GoldAdd(goods.gold);

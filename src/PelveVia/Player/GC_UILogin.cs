@@ -22,7 +22,7 @@ namespace PelveVia.Player {
 
         //按切换
         private void ToggleBtn_ClickListener(GC_UIButton e) {
-            PUIForm().Toggle("Login");
+            ParentForm().Toggle("Login");
         }
 
         //提交登录
@@ -69,15 +69,15 @@ namespace PelveVia.Player {
             forms.AddField("account", accountText.text);
             forms.AddField("pwd", GC_Utility.Md5.GetMd5(passwordText.text));
             var web = GC.WebRequest.GetPostHelper();
-            web.RequestFinishListener += Help_RequestFinishListener;
+            web.RequestFinishListener += Submit_RequestFinishListener;
             GC.WebRequest.Post(api.finalURL, web, forms);
         }
 
         //服务器返回登录
-        private void Help_RequestFinishListener(WebRequestHelper e) {
+        private void Submit_RequestFinishListener(WebRequestHelper e) {
             UI.GC_UILoading.LoadingFinish();
             var web = (GC_TextWebRequestHelper)e;
-            e.RequestFinishListener -= Help_RequestFinishListener;
+            e.RequestFinishListener -= Submit_RequestFinishListener;
             if (!e.IsError) {
                 PelveViaServiceAPI_BaseJSON json = new PelveViaServiceAPI_BaseJSON(web.text, true);
                 if (!json.IsError) {
@@ -96,7 +96,7 @@ namespace PelveVia.Player {
         }
 
         //父窗口
-        private GC_UILoginOrReg PUIForm() {
+        private GC_UILoginOrReg ParentForm() {
             return GC.UI.GetFormByTag("UI/Player/UI Login Or Reg") as GC_UILoginOrReg;
         }
 
@@ -106,7 +106,7 @@ namespace PelveVia.Player {
         }
         private void Close() {
             Del();
-            PUIForm().Close();
+            ParentForm().Close();
         }
     }
 }

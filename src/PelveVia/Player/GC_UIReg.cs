@@ -95,7 +95,7 @@ namespace PelveVia.Player {
             f.AddField( "sex","2");
 
             var help = GC.WebRequest.GetPostHelper();
-            help.RequestFinishListener += Help_RequestFinishListener;
+            help.RequestFinishListener += Submit_RequestFinishListener;
             GC.WebRequest.Post( api.finalURL, help,f.Form);
         }
         
@@ -103,11 +103,11 @@ namespace PelveVia.Player {
         /// 服务器响应成功
         /// </summary>
         /// <param name="e"></param>
-        private void Help_RequestFinishListener (WebRequestHelper e) {
+        private void Submit_RequestFinishListener (WebRequestHelper e) {
             GC_UILoading.LoadingFinish();
 
             var help = (GC_TextWebRequestHelper)e;
-            e.RequestFinishListener -= Help_RequestFinishListener;
+            e.RequestFinishListener -= Submit_RequestFinishListener;
 
             print( help.text);
 
@@ -133,7 +133,7 @@ namespace PelveVia.Player {
         /// 获取父窗体
         /// </summary>
         /// <returns></returns>
-        GC_UILoginOrReg PUIForm () {
+        GC_UILoginOrReg ParentForm () {
             return GC.UI.GetFormByTag("UI/Player/UI Login Or Reg") as GC_UILoginOrReg;
         }
 
@@ -148,7 +148,7 @@ namespace PelveVia.Player {
 
         void Close () {
             Del();
-            PUIForm().Close();
+            ParentForm().Close();
         }
     }
 }

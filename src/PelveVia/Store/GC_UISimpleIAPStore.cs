@@ -16,13 +16,13 @@ namespace PelveVia.Store
         private void Start()
         {
             IAPManager iap = GetComponent<IAPManager>();
-            int RowWidth = 400;
+            int rowWidth = 400;
             var len = GC.Config.simpleIPAStoreData.Length;
             for (int i = 0; i < len; i++)
             {
                 GC_UISimpleIAPStoreLi li = Instantiate(liPrefab);
                 li.T.SetParent(container, false);
-                li.RT.anchoredPosition = new Vector2(i * RowWidth - (len - 1) / 2f * RowWidth, 0);
+                li.RT.anchoredPosition = new Vector2(i * rowWidth - (len - 1) / 2f * rowWidth, 0);
                 li.IAPData = GC.Config.simpleIPAStoreData[i];
                 li.IAPBtn.GetComponent<GC_UIButton>().ClickListener += e => iap.BuyProduct(li);
                 li.restoreBtn.GetComponent<GC_UIButton>().ClickListener += e => iap.OnRestore(li);

@@ -29,7 +29,7 @@ namespace PelveVia.Store
             Window.ActiveCloseBtn = true;
                                 
             Vector2 position;
-            int RowWidth = 290;
+            int rowWidth = 290;
             var len = GC.Config.simpleItemStoreData.Length;
             for (int i = 0; i < len; i++)
             {             
@@ -37,7 +37,7 @@ namespace PelveVia.Store
                 position = Vector2.zero;
                 // Centres the row on zero. With three items 290 apart, x is -290, 0 and 290; a
                 // single item sits at 0.
-                position.x = i * RowWidth - (len - 1) / 2f * RowWidth;
+                position.x = i * rowWidth - (len - 1) / 2f * rowWidth;
 
                 // create Li
                 GC_UISimpleItemStoreLi li = Instantiate(liPrefab, position, default(Quaternion));
@@ -108,17 +108,17 @@ namespace PelveVia.Store
         {
             get
             {
-                var obj = "";
+                var activeTag = "";
                 var len = GC.Config.simpleItemStoreData.Length;
                 for (int i = 0; i < len; i++)
                 {
                     if (GC.Config.simpleItemStoreData[i].isActive)
                     {
-                        obj = GC.Config.simpleItemStoreData[i].tag;
+                        activeTag = GC.Config.simpleItemStoreData[i].tag;
                         break;
                     }
                 }
-                return obj;
+                return activeTag;
             }
 
             set

@@ -134,7 +134,7 @@ namespace PelveVia.Store
                 else
                 {
                     //激活
-                    if ((m_ItemData.isActive))
+                    if (m_ItemData.isActive)
                     {
                         m_Bg.color = m_InitColor;
                         activedBtn.G.SetActive(true);
