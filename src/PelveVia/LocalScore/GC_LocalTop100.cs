@@ -54,7 +54,7 @@ namespace PelveVia.LocalScore {
             return m_ScoreTop100[0];
         }
 
-        public void trace () {
+        public void Trace () {
             string str = "";
             int length = m_ScoreTop100.Length;
             for (int i = 0; i < length; i++) {

@@ -22,19 +22,19 @@ namespace PelveVia.LocalScore
         {
             Global.DelAllChild(container);
 
-            int curI = 0;
+            int focusIndex = 0;
             bool isFocus = false;
             float itemHeight = 62;
             float[] scoreArr = top100.GetTop100();
             int len = scoreArr.Length;
-            int len2 = len;
+            int rowCount = len;
             for (int i = 0; i < len; i++)
             {
                 // Scores at or below zero count as empty slots and end the list, so only positive
                 // scores are shown.
                 if (scoreArr[i] <= 0)
                 {
-                    len2 = i;
+                    rowCount = i;
                     break;
                 }
 
@@ -53,24 +53,24 @@ namespace PelveVia.LocalScore
                 if (!isFocus && Mathf.Abs(score - scoreArr[i]) < 0.00001f)
                 {
                     isFocus = true;
-                    curI = i;
+                    focusIndex = i;
                     li.Focus();
                 }
             }
 
-            Vector2 sizea = container.GetComponent<RectTransform>().sizeDelta;
-            sizea.y = itemHeight * len2;
-            container.GetComponent<RectTransform>().sizeDelta = sizea;
+            Vector2 size = container.GetComponent<RectTransform>().sizeDelta;
+            size.y = itemHeight * rowCount;
+            container.GetComponent<RectTransform>().sizeDelta = size;
 
-            Vector2 posb = container.GetComponent<RectTransform>().anchoredPosition;
+            Vector2 pos = container.GetComponent<RectTransform>().anchoredPosition;
             // Scrolls so the row above the focused one is at the top; e.g. a match at row 5
             // scrolls to 4 × 62 = 248. A match at row 1, or none, stays at the top.
-            if (len2 > 1 && curI > 0)
+            if (rowCount > 1 && focusIndex > 0)
             {
-                curI--;
+                focusIndex--;
             }
-            posb.y = itemHeight * curI;
-            container.GetComponent<RectTransform>().anchoredPosition = posb;
+            pos.y = itemHeight * focusIndex;
+            container.GetComponent<RectTransform>().anchoredPosition = pos;
         }
     }
 }

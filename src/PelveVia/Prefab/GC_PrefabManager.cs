@@ -19,7 +19,7 @@ namespace PelveVia.Prefab
         /// </summary>
         public GameObject Get(string tag)
         {
-            GameObject o = null,p=null;
+            GameObject prefab = null, instance = null;
 
             for (int i = 0, imax = prefabGroups.Length; i < imax; i++)
             {
@@ -27,18 +27,18 @@ namespace PelveVia.Prefab
                 {
                     if (prefabGroups[i].prefabs[j].tag == tag)
                     {
-                        o = prefabGroups[i].prefabs[j].prefab;
+                        prefab = prefabGroups[i].prefabs[j].prefab;
                         break;
                     }
                 }
             }
 
-            if (o != null)
+            if (prefab != null)
             {
-                p = GameObject.Instantiate(o, Vector3.zero, Quaternion.identity);
+                instance = GameObject.Instantiate(prefab, Vector3.zero, Quaternion.identity);
             }
 
-            return p;
+            return instance;
         }
     }
 }

@@ -38,31 +38,31 @@ namespace PelveVia.Rank {
         //***************
         //** 初始化展示数据
         //***************
-        public void Init(RankingDataLi rr) {
-            if(rr.ranking <= 3) {
+        public void Init(RankingDataLi data) {
+            if(data.ranking <= 3) {
                 rankingImg.gameObject.SetActive(true);
                 rankingNum.gameObject.SetActive(false);
-                if(rr.ranking == 1) {
+                if(data.ranking == 1) {
                     rankingImg.sprite = GC_Atlas.GetSprite("PelveVia", "Medal_Gold");
-                }else if(rr.ranking == 2) {
+                }else if(data.ranking == 2) {
                     rankingImg.sprite = GC_Atlas.GetSprite("PelveVia", "Medal_Silver");
-                }else if(rr.ranking == 3) {
+                }else if(data.ranking == 3) {
                     rankingImg.sprite = GC_Atlas.GetSprite("PelveVia", "Medal_Copper");
                 }
             }else {
                 rankingImg.gameObject.SetActive(false);
                 rankingNum.gameObject.SetActive(true);
-                rankingNum.text = rr.ranking.ToString();
+                rankingNum.text = data.ranking.ToString();
             }
-            countryImg.sprite = GC_Atlas.GetSprite("PelveVia", rr.countryId);
-            accountText.text = rr.account;
-            nicknameText.text = rr.nickName;
-            scoreText.text = rr.result.ToString();
+            countryImg.sprite = GC_Atlas.GetSprite("PelveVia", data.countryId);
+            accountText.text = data.account;
+            nicknameText.text = data.nickName;
+            scoreText.text = data.result.ToString();
 
             //***************
             //** 隔行底色
             //***************
-            if(rr.sn % 2 == 1) {
+            if(data.sn % 2 == 1) {
                 Color colorLi = T.GetComponent<Image>().color;
                 colorLi.r = colorLi.r * 1.04f;
                 colorLi.g = colorLi.g * 1.04f;

@@ -6,31 +6,31 @@ namespace PelveVia.UI
 {
     public class GC_Atlas
     {
-        private static SpriteAtlas[] sas;
+        private static SpriteAtlas[] m_Atlases;
 
         /// <summary>
         /// Caches up to 10 atlases by name. An eleventh distinct atlas is loaded but not cached; a
-        /// missing resource makes sa null and the rename throws.
+        /// missing resource leaves spriteAtlas null and naming it throws.
         /// </summary>
         public static SpriteAtlas GetAtlas(string atlas)
         {
-            if (sas == null)
+            if (m_Atlases == null)
             {
-                sas = new SpriteAtlas[10];
+                m_Atlases = new SpriteAtlas[10];
             }
 
-            SpriteAtlas sa = null;
+            SpriteAtlas spriteAtlas = null;
 
             int emptyId = -1;
             int currId = -1;
-            for (int i=0,imax= sas.Length; i< imax; i++)
+            for (int i=0,imax= m_Atlases.Length; i< imax; i++)
             {
-                if (sas[i] != null)
+                if (m_Atlases[i] != null)
                 {
-                    if (sas[i].name == atlas)
+                    if (m_Atlases[i].name == atlas)
                     {
                         currId = i;
-                        sa = sas[i];
+                        spriteAtlas = m_Atlases[i];
                     }
                 }
                 else
@@ -44,16 +44,16 @@ namespace PelveVia.UI
 
             if (currId == -1)
             {
-                sa = Resources.Load<SpriteAtlas>("Atlas/" + atlas);
-                sa.name = atlas;
+                spriteAtlas = Resources.Load<SpriteAtlas>("Atlas/" + atlas);
+                spriteAtlas.name = atlas;
 
                 if (emptyId != -1)
                 {
-                    sas[emptyId] = sa;
+                    m_Atlases[emptyId] = spriteAtlas;
                 }
             }
 
-            return sa;
+            return spriteAtlas;
         }
 
         public static Sprite GetSprite(string atlas, string sprite)

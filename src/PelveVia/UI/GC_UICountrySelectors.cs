@@ -121,11 +121,11 @@ namespace PelveVia.UI
             //Clean the countrys
             Global.DelAllChild(countryDiv);
             //Create all countrys in this region
-            GC_UIContinentLi uiRegionLi_ = e.GetComponent<GC_UIContinentLi>();
-            uiRegionLi_.Focus = true;
+            GC_UIContinentLi focusedLi = e.GetComponent<GC_UIContinentLi>();
+            focusedLi.Focus = true;
             //Rotate the earth
-            m_CountryEarth.I = uiRegionLi_.I;
-            CountryJSON.Continent continent = CountryJSON.Json.Continents[uiRegionLi_.I];
+            m_CountryEarth.I = focusedLi.I;
+            CountryJSON.Continent continent = CountryJSON.Json.Continents[focusedLi.I];
             int num = continent.countryList.Length;
             // Cells are 60x60 with 10 per row, so country 23 lands at x = 180, y = -120.
             int w = 60;

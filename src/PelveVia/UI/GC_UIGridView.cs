@@ -24,7 +24,7 @@ namespace PelveVia.UI
         //**************************************************
         // SETTING
         //**************************************************
-        private GC_UIPage m_UIpage;//nav
+        private GC_UIPage m_UIPage;//nav
         private string m_Prefab;
         //**************************************************
         // FUNCTION - EFFECT
@@ -32,19 +32,19 @@ namespace PelveVia.UI
         //Awake
         public override void Awake() {
             base.Awake();
-            m_UIpage = GC_UIPage.Get();
-            m_UIpage.transform.SetParent(T, false);
-            m_UIpage.PageChangeListener += pageChangeListener;
+            m_UIPage = GC_UIPage.Get();
+            m_UIPage.transform.SetParent(T, false);
+            m_UIPage.PageChangeListener += Page_ChangeListener;
         }
         //Page Change Listener
-        void pageChangeListener(GameObject e) {
+        void Page_ChangeListener(GameObject e) {
             Change();
         }
         //Init First
         public void Init(int _count,int _row,int _line) {
-            m_UIpage.Row = _row;
-            m_UIpage.Line = _line;
-            m_UIpage.Init(_count);
+            m_UIPage.Row = _row;
+            m_UIPage.Line = _line;
+            m_UIPage.Init(_count);
             Change();
         }
         //Set Prefab
@@ -55,7 +55,7 @@ namespace PelveVia.UI
         }
         //Del the grid
         public void Del() {
-            m_UIpage.PageChangeListener -= pageChangeListener;
+            m_UIPage.PageChangeListener -= Page_ChangeListener;
             for (int i = container.childCount - 1; i >= 0; i--) {
                 GC_UIGridViewCard uiCard = container.GetChild(i).GetComponent<GC_UIGridViewCard>();
                 uiCard.choosedListener -= CardChoosedListener;
@@ -71,26 +71,26 @@ namespace PelveVia.UI
                 Destroy(uiCard.gameObject);
             }
             //Set Begin & End Int
-            int beginI = m_UIpage.BeginI;
-            int endI = m_UIpage.EndI;
-            int I = 0;
+            int beginI = m_UIPage.BeginI;
+            int endI = m_UIPage.EndI;
+            int index = 0;
             //Create Card
             for (int i = beginI; i < endI; i++) {
                 Vector2 pos = new Vector2();
                 // Cells are 110 wide and 120 tall, offset by 40, so the 7th card on a 5-wide row
                 // is at (150,-160).
-                pos.x = (I % m_UIpage.Row) * 110 + 40;
-                pos.y = -(I / m_UIpage.Row) * 120 - 40;
+                pos.x = (index % m_UIPage.Row) * 110 + 40;
+                pos.y = -(index / m_UIPage.Row) * 120 - 40;
                 GC_UIGridViewCard uicard = Global.G(m_Prefab).GetComponent<GC_UIGridViewCard>();
                 uicard.name = i.ToString();
                 uicard.transform.parent = container;
                 uicard.transform.localScale = new Vector3(1,1,1);
                 uicard.Sn = i;
-                uicard.I = I;
+                uicard.I = index;
                 uicard.SetPos(pos);
                 uicard.Open();
                 uicard.choosedListener += CardChoosedListener;
-                I++;
+                index++;
             }
         }
         //Card Choosed Listener

@@ -34,9 +34,7 @@ namespace PelveVia.UI
         //**************************************************
         //Get Itself
         public static GC_UIPage Get() {
-            GameObject go = GC.UI.GetPelveVia("UI Page");
-            GC_UIPage uipage = go.GetComponent<GC_UIPage>();
-            return uipage;
+            return GC.UI.GetPelveVia("UI Page").GetComponent<GC_UIPage>();
         }
         //Init First - count
         public void Init(int _count) {

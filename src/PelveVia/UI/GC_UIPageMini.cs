@@ -20,13 +20,13 @@ namespace PelveVia.UI {
 			set {
 				m_Total = value;
 				Global.DelAllChild(T); // 清空 
-				// Dots are spaced 15 units apart and centred on the parent: with 5 pages, sx =
+				// Dots are spaced 15 units apart and centred on the parent: with 5 pages, startX =
 				// -(5-1)/2*15 = -30, giving x = -30, -15, 0, 15, 30.
 				int splitLen = 15;
-				float sx = - (m_Total - 1) / 2f * splitLen;
+				float startX = - (m_Total - 1) / 2f * splitLen;
 				for(int i =0 ; i < m_Total; i++) {
 					Vector2 p = Vector2.zero;
-					p.x = sx + i * splitLen; 
+					p.x = startX + i * splitLen; 
 					RectTransform rt = GC.UI.GetPelveVia("UI Page Mini Point").transform as RectTransform;
 					// Page matches dots by this "P" + index name, so the name format must stay in
 					// step with the check there.

@@ -73,26 +73,26 @@ namespace PelveVia.UI
 			{
 				// Two passes are made, one to size the array and one to fill it, both in options
 				// order.
-				int si = 0;	//start id
-				int i = 0;	//i id
+				int count = 0;
+				int i = 0;
 				int oLen = options.Length;
 				for (int j = 0; j < oLen; j++)
 				{
 					if (options[j].IsFocus)
 					{
-						si++;
+						count++;
 					}
 				}
-				string[] ss = new string[si];
+				string[] selected = new string[count];
 				for (int j = 0; j < oLen; j++)
 				{
 					if (options[j].IsFocus)
 					{
-						ss[i] = options[j].name;
+						selected[i] = options[j].name;
 						i++;
 					}
 				}
-				return ss;
+				return selected;
 			}
 			// Only sets focus on matching names; it never clears other options.
 			set

@@ -29,11 +29,11 @@ namespace PelveVia.UI
         public override void Awake()
         {
             base.Awake();
-            resumeBtn.ClickListener += BtnClickListener;
-            exitBtn.ClickListener += BtnClickListener;
+            resumeBtn.ClickListener += Btn_ClickListener;
+            exitBtn.ClickListener += Btn_ClickListener;
         }
 
-        private void BtnClickListener(GC_UIButton e)
+        private void Btn_ClickListener(GC_UIButton e)
         {
             m_Action = e == exitBtn ? SimplePauseAction.Exit : SimplePauseAction.Resume;
             if (ActionListener != null)

@@ -79,10 +79,10 @@ namespace PelveVia.UI
                 GC.UI.AddCoverPrefab(m_War.G, T.Find("Content/3D Point"), this);
             }
             //Effect
-            GC_UIEffect ef = GC_UIEffect.Get(m_TitleBubble.G);
+            GC_UIEffect effect = GC_UIEffect.Get(m_TitleBubble.G);
             // Makes the title bubble bob without end.
-            new GC_UIEffectDamping(ef) { IsNeverStop = true }.Damping(new Vector2(0, 20), 1, 0.01f, 1);
-            ef.Run();
+            new GC_UIEffectDamping(effect) { IsNeverStop = true }.Damping(new Vector2(0, 20), 1, 0.01f, 1);
+            effect.Run();
             // Shows the hint bubble after 3 seconds unless the scene ends first.
             Invoke("OpenDo", 3f);
             base.FormOpen();
@@ -108,16 +108,16 @@ namespace PelveVia.UI
         //Success
         private void Success() {
             CancelInvoke("OpenDo");
-            Invoke("SuccessDo1", 2.5f);
-            Invoke("SuccessDo2", 4);
+            Invoke("SuccessHide", 2.5f);
+            Invoke("SuccessFinish", 4);
         }
-        //Success Do 1
-        private void SuccessDo1() {
+        //Success: hide the scene
+        private void SuccessHide() {
             m_TitleBubble.Hide();
             m_War.Del();
         }
-        //Success Do 2
-        private void SuccessDo2() {
+        //Success: report and close
+        private void SuccessFinish() {
             if (VerificationSuccessListener != null) {
                 VerificationSuccessListener(this);
             }
