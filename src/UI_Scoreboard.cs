@@ -88,10 +88,10 @@ public class UI_Scoreboard : GC_UIWeiget {
         }
 
         //修改可视条目
-        Vector2 sizea = tableBody.GetComponent<RectTransform>().sizeDelta;
+        Vector2 size = tableBody.GetComponent<RectTransform>().sizeDelta;
         // 110 per row minus a 10 gap, e.g. 4 rows give 430.
-        sizea.y = tds.Length * itemHeight - 10;
-        tableBody.GetComponent<RectTransform>().sizeDelta = sizea;
+        size.y = tds.Length * itemHeight - 10;
+        tableBody.GetComponent<RectTransform>().sizeDelta = size;
 
 
         T.Find("Title").gameObject.SetActive(false);
