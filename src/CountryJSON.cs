@@ -61,7 +61,7 @@ public class CountryJSON {
 						for (int k = 0; k < cNum; k++) {
 							if (json.continentList [j].countryList [k].hot == i) {
 								con.countryList [slot] = json.continentList [j].countryList [k];
-								// Once slot 19 is filled slot stays at 19, so any later matches
+								// Once slot 19 is filled the index stays at 19, so any later matches
 								// overwrite that last slot.
 								if (slot >= 19) break;
 							    slot++;
